@@ -1,0 +1,4 @@
+namespace DRARORO {
+    public partial class ExclusionTowerType : DRARORO.HPSerializable {
+    }
+}

@@ -1,0 +1,4 @@
+namespace DRARORO {
+    public partial class GameMusicSettings : DRARORO.HPSerializable {
+    }
+}

@@ -1,0 +1,184 @@
+namespace DRARORO
+{
+    using System;
+    using System.Xml;
+    using System.Windows.Forms;
+    using DRARORO;
+    using System.ComponentModel;
+
+    public class HPMaterialListDescription : HPSerializable
+    {
+        private SerializableList<HPMaterialDescription> _mMaterials = new SerializableList<HPMaterialDescription>();
+
+        [Browsable(false)]
+        public override int ClassHashCode
+        {
+            get { return 2071134829; }
+        }
+        [Browsable(false)]
+        public override uint ClassVersion
+        {
+            get { return 0; }
+        }
+        [Browsable(false)]
+        public override string FileExtension
+        {
+            get { return "materials"; }
+        }
+        [Browsable(false)]
+        public override string DisplayName
+        {
+            get { return "Materials Description"; }
+        }
+
+        [Browsable(false)]
+        public static int StaticClassHashCode
+        {
+            get { return 2071134829; }
+        }
+        [Browsable(false)]
+        public static uint StaticClassVersion
+        {
+            get { return 0; }
+        }
+        [Browsable(false)]
+        public static string StaticFileExtension
+        {
+            get { return "materials"; }
+        }
+        [Browsable(false)]
+        public static string StaticDisplayName
+        {
+            get { return "Materials Description"; }
+        }
+
+        [DisplayName("Materials")]
+        [DescriptionAttribute("This is the list of materials.")]
+        [PropertySortOrder(0)]
+        public SerializableList<HPMaterialDescription> mMaterials
+        {
+            get { return _mMaterials; }
+            set { _mMaterials = value; }
+        }
+
+        #region Constructors
+        #endregion
+        protected override bool Serialize(HPSerializationContext context, HPStream stream, bool save)
+        {
+            bool lRetVal = true;
+
+            long lStartOffset = stream.GetOffset();
+            int lClassHash = StaticClassHashCode;
+            UInt32 lVersionAndSize = (StaticClassVersion << 24);
+
+            long lPosition;
+            long lSize;
+            UInt32 lOldVersion;
+            UInt32 lOldSize;
+
+            if (lRetVal) lRetVal = Serialize<UInt32>(context, stream, save, ref lVersionAndSize);
+            lOldVersion = ((lVersionAndSize >> 24));
+            lOldSize = ((lVersionAndSize & 0x00FFFFFF));
+
+            if (lRetVal) lRetVal = Serialize<int>(context, stream, save, ref lClassHash);
+            if (!save)
+            {
+                if (lOldVersion != StaticClassVersion ||
+                    lClassHash != StaticClassHashCode)
+                {
+                    lRetVal = false;
+                }
+            }
+
+            if (mMaterials == null)
+                mMaterials = new SerializableList<HPMaterialDescription>();
+
+            if (lRetVal) lRetVal = Serialize<HPMaterialDescription>(context, stream, save, ref _mMaterials);
+
+            if (lRetVal) lRetVal = base.Serialize(context, stream, save);
+
+            lPosition = stream.GetOffset();
+            lSize = (lPosition - lStartOffset);
+
+            if (save)
+            {
+                lVersionAndSize = ((ClassVersion << 24) | ((UInt32)lSize));
+                stream.SeekAbsolute(lStartOffset);
+                Serialize<UInt32>(context, stream, save, ref lVersionAndSize);
+                stream.SeekAbsolute(lPosition);
+            }
+
+            if (!save &&
+                (lOldSize != (UInt32)lSize))
+            {
+                stream.SeekAbsolute(lStartOffset + lOldSize);
+                lRetVal = false;
+            }
+
+            return lRetVal;
+        }
+
+
+        public override bool SerializeMember(HPSerializationContext context, string memberName, HPStream stream, bool save)
+        {
+            switch (memberName)
+            {
+                case "mMaterials":
+                    return Serialize<HPMaterialDescription>(context, stream, save, ref _mMaterials);
+            }
+
+            return base.SerializeMember(context, memberName, stream, save);
+        }
+
+        protected override bool SerializeMemberFromXml(HPSerializationContext context, XmlNode node)
+        {
+            bool lRetVal;
+            switch (node.Name)
+            {
+                case "mMaterials":
+                    mMaterials = new SerializableList<HPMaterialDescription>();
+                    foreach (XmlNode lNode in node.ChildNodes)
+                    {
+                        mMaterials.Add((HPMaterialDescription)HPSerializable.SerializeObjectFromXml(context, lNode));
+                    }
+                    return true;
+
+                case "base":
+                    lRetVal = true;
+                    foreach (XmlNode lNode in node.ChildNodes)
+                    {
+                        lRetVal &= base.SerializeMemberFromXml(context, lNode);
+                    }
+                    return lRetVal;
+            }
+
+            return base.SerializeMemberFromXml(context, node);
+        }
+
+        protected override bool SerializeToXml(HPSerializationContext context, string nodeName)
+        {
+            bool lRetVal = true;
+            context.XmlWriter.WriteStartElement(nodeName);
+
+            if (this.RefCount > 1)
+            {
+                context.XmlWriter.WriteAttributeString("Xref", Xref.ToString());
+            }
+
+            lRetVal = lRetVal && base.SerializeToXml(context, "base");
+            // mMaterials
+            if (mMaterials != null && mMaterials.Count > 0)
+            {
+                context.XmlWriter.WriteStartElement("mMaterials");
+                foreach (HPMaterialDescription val in mMaterials)
+                {
+                    HPSerializable.SerializeObjectToXml(context, val, val.GetType().Name);
+                }
+                context.XmlWriter.WriteEndElement();
+            }
+            context.XmlWriter.WriteEndElement();
+
+            return lRetVal;
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using System.ComponentModel;
+using System.Xml;
+namespace DRARORO
+{
+public class WaitForMobCountMissionEvent : WaitMissionEvent
+{
+[Browsable(false)]
+public override int ClassHashCode
+{
+get { return unchecked((int)0x9d5b7ae0); }
+}
+[Browsable(false)]
+public override UInt32 ClassVersion
+{
+get { return 0x00; }
+}
+[Browsable(false)]
+public override string FileExtension
+{
+get { return ""; }
+}
+[Browsable(false)]
+public override string DisplayName
+{
+get { return ""; }
+}
+private UInt32 _mMobCount = 0;
+[DisplayName("WaitForMobCount")]
+[Description("Wait until number of mobs is less than or equal to MobCount.")]
+[PropertySortOrder(0)]
+public UInt32 mMobCount
+{
+get { return _mMobCount; }
+set { _mMobCount = value; }
+}
+#region Inherited Overrides
+#region From HPSerializable
+[Browsable(false)]
+new public static int StaticClassHashCode
+{
+get { return unchecked((int)0x9d5b7ae0); }
+}
+[Browsable(false)]
+new public static UInt32 StaticClassVersion
+{
+get { return 0x00; }
+}
+[Browsable(false)]
+new public static string StaticFileExtension
+{
+get { return ""; }
+}
+[Browsable(false)]
+new public static string StaticDisplayName
+{
+get { return ""; }
+}
+protected override bool Serialize(HPSerializationContext context, HPStream stream, bool save)
+{
+bool Result = true;
+long LastLoopPos = stream.GetOffset();
+int ClassHash = StaticClassHashCode;
+UInt32 VersionAndSize = StaticClassVersion << 24;
+if (Result)
+Result = Serialize<UInt32>(context, stream, save, ref VersionAndSize);
+UInt32 Version = VersionAndSize >> 24;
+UInt32 StoredSize = VersionAndSize & 0x00ffffff;
+if (Result)
+Result = Serialize<int>(context, stream, save, ref ClassHash);
+if (!save)
+{
+if ((Version != StaticClassVersion) || (ClassHash != StaticClassHashCode))
+Result = false;
+}
+if (Result)
+Result &= HPSerializable.Serialize<UInt32>(context, stream, save, ref _mMobCount);
+if (Result)
+Result &= base.Serialize(context, stream, save);
+long thisLastPos = stream.GetOffset();
+long Size = thisLastPos - LastLoopPos;
+if (save)
+{
+VersionAndSize = ClassVersion << 24 | (UInt32)Size;
+stream.SeekAbsolute(LastLoopPos);
+Serialize<UInt32>(context, stream, save, ref VersionAndSize);
+stream.SeekAbsolute(thisLastPos);
+}
+if (!save && ((long)StoredSize != Size))
+{
+stream.SeekAbsolute(LastLoopPos + StoredSize);
+Result = false;
+}
+return Result;
+}
+#endregion // From HPSerializable
+#region From HPMissionEvent
+public override bool SerializeMember(HPSerializationContext context, string memberName, HPStream stream, bool save)
+{
+if (memberName == "mMobCount")
+return Serialize(context, stream, save, ref _mMobCount);
+return base.SerializeMember(context, memberName, stream, save);
+}
+protected override bool SerializeMemberFromXml(HPSerializationContext context, XmlNode node)
+{
+string NodeName = node.Name;
+switch (NodeName)
+{
+case "base":
+bool ReturnValue = true;
+foreach (XmlNode child in node.ChildNodes)
+ReturnValue &= base.SerializeMemberFromXml(context, child);
+return ReturnValue;
+case "mMobCount":
+mMobCount = UInt32.Parse(node.InnerXml);
+return true;
+}
+return base.SerializeMemberFromXml(context, node);
+}
+protected override bool SerializeToXml(HPSerializationContext context, string nodeName)
+{
+bool Result = true;
+context.XmlWriter.WriteStartElement(nodeName);
+if (RefCount > 1)
+context.XmlWriter.WriteAttributeString("Xref", Xref.ToString());
+Result = Result && base.SerializeToXml(context, "base");
+context.XmlWriter.WriteElementString("mMobCount", mMobCount.ToString());
+context.XmlWriter.WriteEndElement();
+return Result;
+}
+#endregion // From HPMissionEvent
+#endregion // Inherited Overrides
+} // class WaitForMobCountMissionEvent
+} // namespace DRARORO
