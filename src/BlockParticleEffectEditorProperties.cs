@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Xml;
 
-using Glab;
 
 namespace DRARORO
 {

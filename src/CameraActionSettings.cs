@@ -2,8 +2,6 @@ using System;
 using System.Xml;
 using System.ComponentModel;
 using FreeImageAPI;
-using HP2D;
-using HPC;
 
 namespace DRARORO
 {

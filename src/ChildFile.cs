@@ -86,8 +86,7 @@ namespace DRARORO
 				if( contents == null )
 					return false;
 
-				HPSerializable.ImportFromBinaryBytes( ref obj, contents );
-				return true;
+				return HPSerializable.ImportFromBinaryBytes( ref obj, contents );
 			}
 
 			byte[] mContents = null;

@@ -249,7 +249,7 @@ namespace DRARORO
             // ColorSelectorWithAlpha
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.Controls.Add(this.colorAlphaSelector);
             this.Controls.Add(this.intTextBoxAlpha);
             this.Controls.Add(this.colorValueSelector);

@@ -2,7 +2,6 @@
 
 using System.ComponentModel;
 
-using Glab;
 
 #endregion
 

@@ -263,7 +263,7 @@ namespace DRARORO
         retVal = retVal && base.SerializeToXml(context, "base");
         if (mTintColor != null)
         {
-          this.SerializeObjectToXml(context, mTintColor, "mTintColor");
+          SerializeObjectToXml(context, mTintColor, "mTintColor");
         }
         context.XmlWriter.WriteElementString("mTintIntensity", mTintIntensity.ToString());
         context.XmlWriter.WriteElementString("mTintIsAdditive", mTintIsAdditive.ToString());

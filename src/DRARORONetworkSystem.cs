@@ -21,6 +21,7 @@ namespace DRARORO
         {
             InvalidHandle = -1,
             Disconnected = 0,
+            Unused = 0,
             Connecting = 1,
             AcknowledgingConnect,
             ConnectionPending,
@@ -147,6 +148,7 @@ namespace DRARORO
     public class DRARORONetworkHost
     {
         List<DRARORONetworkConnection> connections = new List<DRARORONetworkConnection>();
+        IntPtr handle;
 
         public IntPtr Handle
         {

@@ -123,7 +123,7 @@ namespace DRARORO
             foreach (Form f in c.MdiChildren)
             {
                 if (f is DockableWindow && f.Visible)
-                    children[(int)f.Dock].Add(f as DockableWindow);
+                    children[(int)(f as DockableWindow).Dock].Add(f as DockableWindow);
             }
 
             int x = 0;

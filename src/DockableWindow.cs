@@ -25,7 +25,7 @@ namespace DRARORO
 			set;
 		}
 
-		public override DockStyle Dock
+		public new DockStyle Dock
 		{
 			get { return mDock; }
 			set

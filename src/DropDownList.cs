@@ -2,12 +2,10 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Drawing.Design;
-using WindowsForms;
 using System.ComponentModel.Design;
 using System.Drawing.Drawing2D;
 using FreeImageAPI;
 
-using SDSModel;
 
 namespace DRARORO
 {

@@ -187,8 +187,10 @@ namespace DRARORO
        
     protected override void Dispose(bool disposing)
     {    
-      // An empty path closes only the tracked process and skips the name-based kill.
-      KillEngine("");
+      // An empty path closes only the tracked process and skips the name-based kill. A finalizer
+      // (disposing false) must not touch the label, which is gone by then.
+      if (disposing)
+        KillEngine("");
 
       if (disposing && (components != null))
       {

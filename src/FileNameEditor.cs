@@ -21,8 +21,8 @@ namespace DRARORO
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
 			string fileFilter = "All (*.*)|*.*";
-			string baseDirectory = FileFilter.GetDefaultBaseDirectory();
-			FileFilter fileFilterObj = context.PropertyDescriptor.Attributes[typeof(FileFilter)] as FileFilter;
+			string baseDirectory = FileFilterAttribute.GetDefaultBaseDirectory();
+			FileFilterAttribute fileFilterObj = context.PropertyDescriptor.Attributes[typeof(FileFilterAttribute)] as FileFilterAttribute;
 			if(fileFilterObj != null)
 			{
 				fileFilter = fileFilterObj.GetFileFilter();

@@ -1,4 +1,3 @@
-using Expedition;
 
 namespace DRARORO
 {

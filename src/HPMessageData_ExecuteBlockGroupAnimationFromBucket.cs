@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design.Behavior;
 using System.Windows.Forms.Design;
 using System.Xml;
-using AMP;
 
 namespace DRARORO
 {

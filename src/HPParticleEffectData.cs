@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows;
-using System.Windows.Media;
 using System;
 using System.Collections.Generic;
 using System.Xml;

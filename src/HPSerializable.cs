@@ -1,4 +1,3 @@
-using AMP.Extensions;
 using Microsoft.CSharp;
 using System;
 using System.CodeDom;
@@ -24,8 +23,8 @@ namespace DRARORO
 		protected int mLoadedClassHashCode = -1;
 		public static Output Output
 		{
-			get;
-			set;
+			get { return mOutput; }
+			set { mOutput = value; }
 		}
 		public HPSerializable()
 		{

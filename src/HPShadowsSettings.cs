@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Xml;
 
-using DRARORO.Property_Editor;
 
 namespace DRARORO
 {

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Xml;
-using AMP.Extensions;
 namespace DRARORO
 {
 	public class MissionScriptEvent : HPSerializable

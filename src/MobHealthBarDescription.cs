@@ -1,6 +1,4 @@
 using System;
-using HPEngine;
-using SupremeTD.Editors;
 
 namespace DRARORO
 {
@@ -73,7 +71,7 @@ namespace DRARORO
         [System.ComponentModel.DisplayName("Stealthed Alpha")]
         [System.ComponentModel.Description("How much stealthed bars are alpha'd.")]
         [PropertySortOrder(14)]
-        [SupremeTD.Editors.SliderRange(0.0f, 1.0f, -1)]
+        [SliderRange(0.0f, 1.0f, -1)]
         public float mStealthedAlpha
         {
             get { return _mStealthedAlpha; }

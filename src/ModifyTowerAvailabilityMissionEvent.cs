@@ -1,6 +1,4 @@
 using System.ComponentModel;
-using HPEngine;
-using SupremeTD.Editors;
 using System.Windows.Forms;
 
 namespace DRARORO
@@ -31,7 +29,7 @@ namespace DRARORO
         }
 
         [System.ComponentModel.Description("Select tower type.")]
-        [SupremeTD.Editors.DropDownListFunction("AMP.FormMain", "GetTowerTypeNames")]
+        [DropDownListFunction("AMP.FormMain", "GetTowerTypeNames")]
         [PropertySortOrder(0)]
         [System.ComponentModel.DisplayName("TowerTypeName")]
         public string mTowerTypeName

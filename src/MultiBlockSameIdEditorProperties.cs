@@ -1,5 +1,3 @@
-using HPEngine;
-using SupremeTD.Editors;
 using System.ComponentModel;
 using System.Drawing.Design;
 

@@ -2,7 +2,7 @@
  * Shows the selected platforms as comma-separated friendly names in a read-only, single-line rich
  * text box placed after a clickable label. Clicking either control opens PlatformSelectionDialog,
  * which is given the shared supported set, the current selection and the IP addresses. When the
- * dialog closes, the IP addresses are taken back if Auditioning is on, the list is redrawn and
+ * dialog closes, the selection is taken back, the IP addresses too if Auditioning is on, the list is redrawn and
  * ValueChanged is raised. In auditioning mode, each platform name can be drawn in a colour set
  * through SetPlatformColor.
  */
@@ -142,6 +142,7 @@ namespace DRARORO
             // was closed.
             dialog.ShowDialog();
 
+            SelectedPlatforms = dialog.SelectedPlatforms;
             if (this.Auditioning)
                 this.IPAddresses = dialog.IPAddresses;
 

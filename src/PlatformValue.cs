@@ -117,6 +117,10 @@ namespace DRARORO
 			{
 				return mPlatformValues[Platform.Default];
 			}
+			set
+			{
+				mPlatformValues[Platform.Default] = value;
+			}
 		}
 
 		public override string ToString()

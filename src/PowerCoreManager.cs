@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using DRARORO;
-using System.Windows.Media.Media3D;
 
 namespace DRARORO
 {

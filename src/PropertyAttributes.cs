@@ -86,10 +86,10 @@ namespace DRARORO
                 object attribute = attributes[i];
                 if (attribute is DisplayNameAttribute) mDisplayName = (attribute as DisplayNameAttribute).DisplayName;
                 else if (attribute is DescriptionAttribute) mDescription = (attribute as DescriptionAttribute).Description;
-                else if (attribute is FileFilter) mFileFilter = (attribute as FileFilter).GetFileFilter();
-                else if (attribute is SliderRange) 
+                else if (attribute is FileFilterAttribute) mFileFilter = (attribute as FileFilterAttribute).GetFileFilter();
+                else if (attribute is SliderRangeAttribute) 
                 { 
-                    SliderRange range = attribute as SliderRange;
+                    SliderRangeAttribute range = attribute as SliderRangeAttribute;
                     mHasRange = true;
                     mMinValue = range.MinValue;
                     mMaxValue = range.MaxValue;

@@ -15,10 +15,10 @@ namespace DRARORO
 
             foreach (PropertyDescriptor property in properties)
             {
-                Attribute attr = property.Attributes[typeof(PropertySortOrder)];
+                Attribute attr = property.Attributes[typeof(PropertySortOrderAttribute)];
                 if (attr != null)
                 {
-                    PropertySortOrder ps = (PropertySortOrder)attr;
+                    PropertySortOrderAttribute ps = (PropertySortOrderAttribute)attr;
                     orderPairs.Add(new PropertyOrderPairInfo(property.Name, ps.Order));
                 }
                 else

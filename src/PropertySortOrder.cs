@@ -11,11 +11,11 @@ namespace DRARORO
     /// the same type name (such as multiple int's).
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
-    public sealed class PropertySortOrder : Attribute
+    public sealed class PropertySortOrderAttribute : Attribute
     {
         private int mOrder;
 
-        public PropertySortOrder(int order) {
+        public PropertySortOrderAttribute(int order) {
             mOrder = order;
         }
 

@@ -5,13 +5,13 @@ namespace DRARORO
     /// Property attribute for scrub bar widget
     /// </summary>
     [AttributeUsage( AttributeTargets.Property )]
-    public sealed class SliderRange : Attribute
+    public sealed class SliderRangeAttribute : Attribute
     {
         public float mMinValue = 0;
         public float mMaxValue = 100;
         public int mNumDigits = 4;
 
-        public SliderRange( float min, float max, int numDigits = -1 )
+        public SliderRangeAttribute( float min, float max, int numDigits = -1 )
         {
             mMinValue = min;
             mMaxValue = max;

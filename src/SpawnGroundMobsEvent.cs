@@ -2,7 +2,6 @@ using System; using System.Collections.Generic; using System.Text;
 using System.ComponentModel;
 using System.Xml;
 using System.Windows.Forms;
-using HopHelper;
 
 namespace DRARORO
 {

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Xml;
-using AMP.Extensions;
 namespace DRARORO
 {
 	public class SpawnMobsEvent : ImmediateMissionEvent

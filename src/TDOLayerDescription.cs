@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Xml;
 using System.IO;
 using System.Windows.Forms;
-using HopHelper;
 
 namespace DRARORO
 {

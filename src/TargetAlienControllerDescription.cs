@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Xml;
 using System.IO;
 using System.Windows.Forms;
-using HopHelper;
 
 namespace DRARORO
 {

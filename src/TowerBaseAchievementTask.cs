@@ -1,4 +1,5 @@
 using System;
+using IXVEVO = DRARORO;
 using System.ComponentModel;
 
 namespace DRARORO

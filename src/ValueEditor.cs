@@ -160,6 +160,14 @@ namespace DRARORO
         public ValueEditorContainer Container { get { return mContainer; } set { mContainer = value; } }
 
         /// <summary>
+        /// Editors keep their designed pixel sizes, so the AutoScaleMode.Font that each editor's
+        /// InitializeComponent sets is ignored: Mono measures its stand-in for the designer's font
+        /// larger than 6x13 and would grow editors past the 250-pixel editor panel of their row,
+        /// clipping what sits at the right (the list +/- buttons, for example).
+        /// </summary>
+        public new AutoScaleMode AutoScaleMode { get { return base.AutoScaleMode; } set { } }
+
+        /// <summary>
         /// Only tells the container that something changed; the event arguments are not read here.
         /// </summary>
         protected void FireValueChangedEvent(object sender, ValueEditorChangedEventArgs e)

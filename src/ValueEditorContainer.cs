@@ -834,8 +834,8 @@ namespace DRARORO
             object[] attribs = pi.GetCustomAttributes(false);
             foreach (object attrib in attribs)
             {
-                if (attrib is PropertySortOrder)
-                    return (attrib as PropertySortOrder).Order;
+                if (attrib is PropertySortOrderAttribute)
+                    return (attrib as PropertySortOrderAttribute).Order;
             }
             return -1;
         }

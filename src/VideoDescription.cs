@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml;
-using AMP.Extensions;
 namespace DRARORO
 {
 	public class VideoDescription : HPSerializable

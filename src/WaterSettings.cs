@@ -43,7 +43,7 @@ namespace DRARORO
         [Description("The file name for the diffuse texture used in the shader.")]
         [DisplayName("Diffuse Map")]
         [FileFilter("Common Image Formats|*.png;*.tga;*.jpg;*.tiff;*.cubdds;*.3dds;*.dds|PS3 Graphics Texture Format (*.gtf)|*.gtf|Portable Network Graphic (*.png)|*.png|Direct Draw Surface (*.dds)|*.dds|Targa (*.tga)|*.tga|JPEG (*.jpg)|*.jpg|TIFF (*.tiff)|*.tiff|ALL (*.*)|*.*")]
-        [PropertySortOrder(1u)]
+        [PropertySortOrder(1)]
         public string mDiffuseTextureFileName
         {
             get { return _mDiffuseTextureFileName; }
@@ -56,7 +56,7 @@ namespace DRARORO
         [Description("The file name for the normal map texture used in the shader.")]
         [DisplayName("Normal Map")]
         [FileFilter("Common Image Formats|*.png;*.tga;*.jpg;*.tiff;*.cubdds;*.3dds;*.dds|PS3 Graphics Texture Format (*.gtf)|*.gtf|Portable Network Graphic (*.png)|*.png|Direct Draw Surface (*.dds)|*.dds|Targa (*.tga)|*.tga|JPEG (*.jpg)|*.jpg|TIFF (*.tiff)|*.tiff|ALL (*.*)|*.*")]
-        [PropertySortOrder(2u)]
+        [PropertySortOrder(2)]
         public string mNormalTextureFileName
         {
             get { return _mNormalTextureFileName; }
@@ -69,7 +69,7 @@ namespace DRARORO
         [Description("The file name for the shader this effect is using.")]
         [DisplayName("Shader")]
         [FileFilter("Shader ( *.fx )|*.fx")]
-        [PropertySortOrder(0u)]
+        [PropertySortOrder(0)]
         public string mShaderFileName
         {
             get { return _mShaderFileName; }
@@ -82,7 +82,7 @@ namespace DRARORO
         [Description("The file name for the sky box texture used in the shader.")]
         [DisplayName("Sky Box")]
         [FileFilter("Common Image Formats|*.png;*.tga;*.jpg;*.tiff;*.cubdds;*.3dds;*.dds|PS3 Graphics Texture Format (*.gtf)|*.gtf|Portable Network Graphic (*.png)|*.png|Direct Draw Surface (*.dds)|*.dds|Targa (*.tga)|*.tga|JPEG (*.jpg)|*.jpg|TIFF (*.tiff)|*.tiff|ALL (*.*)|*.*")]
-        [PropertySortOrder(3u)]
+        [PropertySortOrder(3)]
         public string mSkyBoxTextureFileName
         {
             get { return _mSkyBoxTextureFileName; }

@@ -1,5 +1,4 @@
 using System;
-using SDSModel;
 using System.ComponentModel;
 using System.Xml;
 using System.Windows.Forms;

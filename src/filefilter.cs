@@ -4,7 +4,7 @@ using System.IO;
 namespace DRARORO
 {
     [AttributeUsage(AttributeTargets.Property)]
-    public sealed class FileFilter : System.Attribute
+    public sealed class FileFilterAttribute : System.Attribute
     {
         public const string cImageFilters = "Common Image Formats|*.png;*.tga;*.jpg;*.tiff;*.cubdds;*.3dds;*.dds|PS3 Graphics Texture Format (*.gtf)|*.gtf" +
                                           "|Portable Network Graphic (*.png)|*.png|Direct Draw Surface (*.dds)|*.dds|Targa (*.tga)|*.tga" +
@@ -27,11 +27,11 @@ namespace DRARORO
 
         private bool mInAssetsDirectory = true;
 
-        public FileFilter(string fileFilter)
+        public FileFilterAttribute(string fileFilter)
         {
             mFileFilter = fileFilter;
         }
-        public FileFilter(string fileFilter, bool mustBeInAssetsDirectory)
+        public FileFilterAttribute(string fileFilter, bool mustBeInAssetsDirectory)
         {
             mFileFilter = fileFilter;
             mInAssetsDirectory = mustBeInAssetsDirectory;

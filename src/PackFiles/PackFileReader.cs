@@ -27,6 +27,7 @@ namespace DRARORO.PackFiles
 
         public PackFileSet CreatePackFileSetFromIndexFile(string indexFileName)
         {
+            indexFileName = Path.Combine(RootPath, indexFileName);
             if (!File.Exists(indexFileName))
             {
                 return null;
@@ -80,9 +81,9 @@ namespace DRARORO.PackFiles
                         {
                             childFile.FileName = EndianSwap.ReadString(binaryReader, SwapBytes);
                         }
-                        childFile.SizePacked = binaryReader.ReadUInt32();
-                        childFile.SizeRaw = binaryReader.ReadUInt32();
-                        childFile.LastWriteTime = System.DateTime.FromFileTime(binaryReader.ReadInt64());
+                        childFile.SizePacked = EndianSwap.ReadUInt32(binaryReader, SwapBytes);
+                        childFile.SizeRaw = EndianSwap.ReadUInt32(binaryReader, SwapBytes);
+                        childFile.LastWriteTime = System.DateTime.FromFileTime(EndianSwap.ReadInt64(binaryReader, SwapBytes));
                         childFile.PackFileOffset = (uint)accumulatedPackFileOffset;
                         packFile.AddChildFile(childFile);
 
@@ -112,7 +113,7 @@ namespace DRARORO.PackFiles
             BinaryReader binaryReader = null;
             try
             {
-                string packFileName = childFile.PackFile.GetPackFileNameWithoutExtension() + PackFileExtension;
+                string packFileName = Path.Combine(RootPath, childFile.PackFile.GetPackFileNameWithoutExtension() + PackFileExtension);
                 fileStream = new FileStream(packFileName, FileMode.Open, FileAccess.Read);
                 if (fileStream == null)
                     return null;
