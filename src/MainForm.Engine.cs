@@ -7,7 +7,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using DRARORO;
 
 namespace DG2Editor
@@ -74,6 +73,7 @@ namespace DG2Editor
         private void EngineInterface_OnConnected(EngineInterface.ConnectdEventArgs e)
         {
             Output.Add(mOutput, Output.MessageType.Information, "Engine connected");
+            RequestEngineCopy();
         }
 
         private void EngineInterface_OnDisconnected(EngineInterface.ConnectdEventArgs e)
@@ -91,23 +91,27 @@ namespace DG2Editor
             Output.Add(mOutput, Output.MessageType.Information, "Engine command: " + e.Text + " (" + e.Data.Length + " bytes)");
         }
 
-        /// <summary>GetSerializedData: the file name (uint32 length and UTF-8 bytes), then the object's bytes.</summary>
+        /// <summary>Asks the engine for its copy of the open asset.</summary>
+        private void RequestEngineCopy()
+        {
+            if (mAsset != null && mAssetFileName != null && EngineInterface.NumActiveConnections > 0)
+                EngineInterface.GetSerializedClass(EngineFileName);
+        }
+
+        /// <summary>GetSerializedData: the engine's copy of the open asset (the one asked for), loaded into it.</summary>
         private void EngineInterface_BinaryMessageReceived(EngineInterface.MessageReceivedEventArgs e)
         {
-            if (e.Type != EngineInterface.BinaryMessageType.GetSerializedData || e.Data.Length < 4)
+            if (e.Type != EngineInterface.BinaryMessageType.GetSerializedData || mAsset == null)
                 return;
-            int nameLength = BitConverter.ToInt32(e.Data, 0);
-            if (nameLength < 0 || nameLength > e.Data.Length - 4)
-                return;
-            string fileName = Encoding.UTF8.GetString(e.Data, 4, nameLength);
-            Output.Add(mOutput, Output.MessageType.Information, "Engine sent " + fileName);
-            if (mAsset == null || mAssetFileName == null || !string.Equals(fileName, EngineFileName, StringComparison.OrdinalIgnoreCase))
-                return;
-            byte[] data = new byte[e.Data.Length - 4 - nameLength];
-            Array.Copy(e.Data, 4 + nameLength, data, 0, data.Length);
             HPSerializable asset = mAsset;
-            if (HPSerializable.ImportFromBinaryBytes(ref asset, data) && mPropertiesWindow.Root != null)
+            if (!HPSerializable.ImportFromBinaryBytes(ref asset, e.Data))
+            {
+                Output.Add(mOutput, Output.MessageType.Error, "The engine's copy of " + EngineFileName + " could not be read");
+                return;
+            }
+            if (mPropertiesWindow.Root != null)
                 mPropertiesWindow.Root.UpdateFormFromValues();
+            Output.Add(mOutput, Output.MessageType.Information, "Loaded the engine's copy of " + EngineFileName);
         }
         #endregion
     }

@@ -170,6 +170,7 @@ namespace DG2Editor
             if (needsSave)
                 Output.Add(mOutput, Output.MessageType.Warning, fileName + " was upgraded while loading and needs saving");
             Output.Add(mOutput, Output.MessageType.Information, "Opened " + fileName);
+            RequestEngineCopy();
             return true;
         }
 
