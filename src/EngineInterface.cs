@@ -287,6 +287,8 @@ namespace DRARORO
 								mQueuedCommands.RemoveAt(i);
 							}
 						}
+						// Picked from the end, so turned back into the order of issue.
+						commands.Reverse();
 					}
 				}
 

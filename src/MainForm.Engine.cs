@@ -13,6 +13,8 @@ namespace DG2Editor
 {
     public partial class MainForm
     {
+        private string mEngineState;
+
         #region Engine
         private void StartEngine()
         {
@@ -45,7 +47,11 @@ namespace DG2Editor
             {
                 Output.Add(mOutput, Output.MessageType.Error, "Engine link: " + e.Message);
             }
-            mEngineStatus.Text = "Engine " + mSettings.EngineMachine + ":" + mSettings.EnginePort + " " + EngineInterface.GetConnectionStateString(mSettings.EngineMachine, mSettings.EnginePort);
+            string state = EngineInterface.GetConnectionStateString(mSettings.EngineMachine, mSettings.EnginePort);
+            if (state != mEngineState)
+                Output.Add(mOutput, Output.MessageType.Information, "Engine link: " + state);
+            mEngineState = state;
+            mEngineStatus.Text = "Engine " + mSettings.EngineMachine + ":" + mSettings.EnginePort + " " + state;
             mEngineStatus.ForeColor = EngineInterface.GetConnectionStateColor(mSettings.EngineMachine, mSettings.EnginePort);
         }
 

@@ -97,7 +97,7 @@ namespace DG2Editor
             mTimer.Stop();
             mToolTips.Save();
             EngineInterface.Shutdown();
-            mEngineWindow.KillEngine();
+            mEngineWindow.KillEngine(mSettings.EngineExe);
             base.OnFormClosed(e);
         }
 

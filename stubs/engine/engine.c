@@ -20,7 +20,8 @@
  *              "serializeclass <file>" with an empty payload (EngineInterface.GetSerializedClass).
  *              "serializeclass <file>" with a payload stores those bytes for <file>.
  *   channel 2, engine -> editor: ASCII debug text; one line is sent when a client connects.
- *   channel 3 (command messages: [i32 n][text][i32 m][data]) is not sent by this stand-in.
+ *   channel 3, engine -> editor: a command message [i32 n][n bytes text][i32 m][m bytes data]; one,
+ *              "editorconnected" with no data, is sent when a client connects.
  */
 #include <enet/enet.h>
 #include <signal.h>
@@ -226,6 +227,9 @@ int main(int argc, char **argv)
             logline("connect from %s:%u", ip, ev.peer->address.port);
             snprintf(line, sizeof line, "engine_stub: editor connected from %s:%u", ip, ev.peer->address.port);
             send_text(ev.peer, CH_DEBUG, line);
+            static const unsigned char notice[] = { 15, 0, 0, 0, 'e', 'd', 'i', 't', 'o', 'r', 'c', 'o', 'n',
+                                                    'n', 'e', 'c', 't', 'e', 'd', 0, 0, 0, 0 };
+            send_bytes(ev.peer, CH_COMMAND, notice, sizeof notice);
             break;
         }
         case ENET_EVENT_TYPE_DISCONNECT:

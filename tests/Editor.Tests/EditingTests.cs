@@ -39,12 +39,12 @@ namespace Editor.Tests
         }
 
         /// <summary>Answers the next modal dialog of type T, as a user would, while the caller's action opens it.</summary>
-        internal static void Answer<T>(Action<T> answer, Action open) where T : Form
+        internal static void Answer<T>(Action<T> answer, Action open, Func<T, bool> which = null) where T : Form
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += delegate
             {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => which == null || which(f));
                 if (dialog != null && dialog.Visible)
                 {
                     timer.Stop();
@@ -78,6 +78,7 @@ namespace Editor.Tests
                     Find<TextBox>(Row(form, "mChargeTime"), "textBoxValue").Text = "2.5";
                     Find<CheckBox>(Row(form, "mAllowRetargetingWhileFiring")).Checked = true;
                     Find<TextEditSlider>(Row(form, "mBeamIntensity")).Value = 12.5f;
+                    File.WriteAllText(Path.Combine(root, "hud.png"), "");
                     Find<TextBox>(Row(form, "mHudIcon"), "textBoxFileName").Text = "hud.png";
                     Control list = Row(form, "mControllerDescriptions");
                     PictureBox add = Find<PictureBox>(list, "pictureBoxAdd");

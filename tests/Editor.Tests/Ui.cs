@@ -35,7 +35,8 @@ namespace Editor.Tests
                     catch (Exception e) { error = e; }
                     finally { done.Set(); }
                 });
-                done.Wait();
+                if (!done.Wait(TimeSpan.FromMinutes(2)))
+                    throw new TimeoutException("The UI thread is still busy (a dialog left open?)");
             }
             if (error != null)
                 throw new Exception("On the UI thread: " + error.Message, error);
