@@ -320,7 +320,8 @@ namespace DRARORO
 			stream.SeekAbsolute(offset);
 			if (obj == null)
 			{
-				if (type.IsAbstract || type.ContainsGenericParameters) return false;
+				// A bare HPSerializable holds nothing: an unknown class hash fails the load.
+				if (type.IsAbstract || type.ContainsGenericParameters || type == typeof(HPSerializable)) return false;
 				obj = (HPSerializable)Activator.CreateInstance(type);
 			}
 			obj.mLoadedClassVersion = fourCC >> 24;
