@@ -98,13 +98,13 @@ namespace DRARORO
         {
             if (node.Name == "mTopLeft")
             {
-                mTopLeft = (HPVector2Int<T>)HPSerializable.SerializeObjectFromXml(context, node, "TopLeft");
+                mTopLeft = (HPVector2Int<T>)HPSerializable.SerializeObjectFromXml(context, node, "HPVector2Int<" + typeof(T).Name + ">");
                 return true;
             }
 
             if (node.Name == "mBottomRight")
             {
-                mBottomRight = (HPVector2Int<T>)HPSerializable.SerializeObjectFromXml(context, node, "BottomRight");
+                mBottomRight = (HPVector2Int<T>)HPSerializable.SerializeObjectFromXml(context, node, "HPVector2Int<" + typeof(T).Name + ">");
                 return true;
             }
 

@@ -70,6 +70,10 @@ namespace DRARORO
 			// start with our base images always
 			string towerTypeFileName = Path.Combine( iconInputFolderFull, mTowerTypeName + ".tga" );
 			FIBITMAP baseImage = FreeImage.LoadEx( towerTypeFileName );
+			if( baseImage.IsNull )
+			{
+				DRARORO.Output.Add( HPSerializable.Output, DRARORO.Output.MessageType.Error, "Could not load the icon template " + towerTypeFileName + ".  No icon generated." );
+			}
 
 			List<FIBITMAP> overlays = new List<FIBITMAP>();
 

@@ -20,7 +20,7 @@ namespace DRARORO
 
         public void ReadXml(XmlReader reader)
         {
-            reader.ReadStartElement("HPColor");
+            reader.ReadStartElement();
 
             float.TryParse(reader.GetAttribute("R"), out this.mR);
             float.TryParse(reader.GetAttribute("G"), out this.mG);

@@ -179,6 +179,7 @@ namespace FreeImageAPI
         public static FIBITMAP LoadEx(string filename)
         {
             if (filename == null) throw new ArgumentNullException("filename");
+            filename = filename.Replace('\\', Path.DirectorySeparatorChar);   // callers name Windows paths; MONO_IOMAP never reaches native fopen
             if (!File.Exists(filename)) return FIBITMAP.Zero;
 
             int fif = NativeGetFileType(filename, 0);
@@ -353,7 +354,7 @@ namespace FreeImageAPI
         {
             if (filename == null) throw new ArgumentNullException("filename");
             if (dib.IsNull) return false;
-            return NativeSave((int)fif, dib.Pointer, filename, (int)flags);
+            return NativeSave((int)fif, dib.Pointer, filename.Replace('\\', Path.DirectorySeparatorChar), (int)flags);
         }
 
         /// <summary>Frees the native bitmap; a null bitmap is ignored.</summary>

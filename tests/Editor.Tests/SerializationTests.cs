@@ -66,13 +66,27 @@ namespace Editor.Tests
             string again = Path.Combine(folder, "again." + tower.FileExtension);
             Assert.True(HPXmlSerializer.Save(again, loadedTower));
             Assert.Contains("<mFutureMember>7</mFutureMember>", File.ReadAllText(again));
-            foreach (HPSerializable script in new HPSerializable[] { Script() })
+            foreach (HPSerializable script in new HPSerializable[] { Script(), Fill.Object(new HPCursorParams()) })
             {
                 string scriptFile = Path.Combine(folder, "script." + script.FileExtension);
                 Assert.True(HPXmlSerializer.Save(scriptFile, script));
                 Assert.True(HPXmlSerializer.Load(scriptFile, out loaded, out needsSave));
                 Assert.Equal(Bytes(script), Bytes(loaded));
             }
+        }
+
+        public class ColourHolder
+        {
+            public HPColor Colour = new HPColor(0.25f, 0.5f, 0.75f, 1f);
+        }
+
+        [Fact]
+        public void ColourMemberReadsBackThroughTheXmlSerializer()
+        {
+            string file = Path.Combine(Ui.NewFolder(), "colour.xml");
+            ObjectSerializer.SerializeXMLData(new ColourHolder(), file);
+            HPColor colour = ObjectSerializer.DeserializeXMLData<ColourHolder>(file, typeof(ColourHolder)).Colour;
+            Assert.Equal(new[] { 0.25f, 0.5f, 0.75f, 1f }, new[] { colour.R, colour.G, colour.B, colour.A });
         }
 
         [Fact]
