@@ -592,6 +592,13 @@ namespace DRARORO
             UpdateAxisFormatStrings();
         }
 
+        // Mono's Refresh reaches only direct children, not the graph panel inside the split container.
+        public override void Refresh()
+        {
+            base.Refresh();
+            panelGraph.Refresh();
+        }
+
         /// <summary>
         /// Limits the coordinate boxes to the world bounds in displayed units; with the defaults, X
         /// spans 0 to 1 and Y spans 0 to 100.

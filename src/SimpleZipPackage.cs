@@ -23,7 +23,7 @@ namespace DRARORO
             FileStream from = File.OpenRead(filePath);
             // Parts are named by file name alone, so adding two files with the same name makes
             // CreatePart throw.
-            string fileName = ".\\" + System.IO.Path.GetFileName(filePath);
+            string fileName = System.IO.Path.GetFileName(filePath);
             Uri partURI = PackUriHelper.CreatePartUri(new Uri(fileName, UriKind.Relative));
             PackagePart pPart = mPack.CreatePart(partURI, "", CompressionOption.Normal);
             CopyStreamInto(from, pPart.GetStream());

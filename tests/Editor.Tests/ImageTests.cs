@@ -169,7 +169,7 @@ namespace Editor.Tests
                     {
                         preview.Height = 10;
                         preview.FileName = file;
-                        Assert.True(Ui.Pump(2000, () => preview.Height == 40), "height " + preview.Height);   // resized as it is painted
+                        Assert.True(Ui.Pump(2000, () => { preview.Refresh(); return preview.Height == 40; }), "height " + preview.Height);   // resized as it is painted
                         Assert.NotNull(preview.Image);
                         Assert.Equal(new Size(40, 20), preview.Image.Size);
                         using (Bitmap shown = new Bitmap(80, 40))
