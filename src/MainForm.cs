@@ -222,10 +222,8 @@ namespace DG2Editor
         #endregion
 
         #region Menu Events
-        private void mNewMenu_DropDownOpening(object sender, EventArgs e)
+        private void AddNewMenuItems()
         {
-            if (mNewMenu.DropDownItems.Count > 0)
-                return;
             foreach (HPSerializable asset in GetAssetTypes())
             {
                 Type type = asset.GetType();
@@ -279,8 +277,7 @@ namespace DG2Editor
             // 
             // mMenu
             // 
-            this.mNewMenu.DropDownOpening += new EventHandler(this.mNewMenu_DropDownOpening);
-            this.mNewMenu.DropDownItems.Add(new ToolStripSeparator());
+            this.AddNewMenuItems();
             this.mFileMenu.DropDownItems.Add(this.mNewMenu);
             this.mFileMenu.DropDownItems.Add("&Open...", null, new EventHandler(this.mOpenMenu_Click));
             this.mFileMenu.DropDownItems.Add("Open from &pack...", null, new EventHandler(this.mOpenFromPackMenu_Click));

@@ -28,6 +28,14 @@ namespace Editor.Tests
                             Assert.False(windows[i].Bounds.IntersectsWith(windows[j].Bounds), windows[i].Bounds + " overlaps " + windows[j].Bounds);
                     }
                     Assert.Contains("Editor started; asset root " + root, form.OutputWindow.Lines);
+
+                    // File > New lists every asset type and makes one.
+                    ToolStripMenuItem newMenu = (ToolStripMenuItem)((ToolStripMenuItem)form.MainMenuStrip.Items[0]).DropDownItems[0];
+                    Assert.Equal(MainForm.GetAssetTypes().Count, newMenu.DropDownItems.Count);
+                    foreach (ToolStripItem item in newMenu.DropDownItems)
+                        if (item.Text == "Tower Description")
+                            item.PerformClick();
+                    Assert.IsType<TowerDescription>(form.Asset);
                     form.Close();
                 }
             });
