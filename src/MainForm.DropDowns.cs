@@ -113,10 +113,12 @@ namespace DG2Editor
         internal static List<string> FindAssetNames(Type assetType, string memberName)
         {
             List<string> names = new List<string>();
-            string extension = "." + ((HPSerializable)Activator.CreateInstance(assetType)).FileExtension;
+            string extension = GetAssetFileEnding((HPSerializable)Activator.CreateInstance(assetType));
             foreach (string file in FindFiles(extension))
             {
-                string name = memberName == null ? null : GetMemberValue(LoadAsset(file, assetType), memberName) as string;
+                HPSerializable asset = null;
+                bool isXml, needsSave;
+                string name = memberName == null || !LoadAssetFile(file, assetType, out asset, out isXml, out needsSave) ? null : GetMemberValue(asset, memberName) as string;
                 names.Add(string.IsNullOrEmpty(name) ? Path.GetFileName(file).Substring(0, Path.GetFileName(file).Length - extension.Length) : name);
             }
             return names;
@@ -144,45 +146,37 @@ namespace DG2Editor
         private static List<string> FindTextures(string word)
         {
             List<string> textures = new List<string>();
-            foreach (string extension in sTextureExtensions)
+            foreach (string file in FindFiles(sTextureExtensions))
             {
-                foreach (string file in FindFiles(extension))
+                string relative = FileHelpers.RemoveRootPath(file, sAssetRoot);
+                foreach (string part in relative.Split('/', '\\'))
                 {
-                    string relative = FileHelpers.RemoveRootPath(file, sAssetRoot);
-                    foreach (string part in relative.Split('/', '\\'))
-                    {
-                        if (part.StartsWith(word, StringComparison.OrdinalIgnoreCase) && !textures.Contains(relative))
-                            textures.Add(relative);
-                    }
+                    if (part.StartsWith(word, StringComparison.OrdinalIgnoreCase) && !textures.Contains(relative))
+                        textures.Add(relative);
                 }
             }
             return textures;
         }
 
-        /// <summary>The files under the asset root whose names end with the extension (any case).</summary>
-        private static List<string> FindFiles(string extension)
+        /// <summary>The files under the asset root whose names end with one of the extensions (any case), in one pass over the folders.</summary>
+        private static List<string> FindFiles(params string[] extensions)
         {
             List<string> files = new List<string>();
             if (Directory.Exists(sAssetRoot))
             {
                 foreach (string file in Directory.GetFiles(sAssetRoot, "*", SearchOption.AllDirectories))
                 {
-                    if (file.EndsWith(extension, StringComparison.OrdinalIgnoreCase))
-                        files.Add(file);
+                    foreach (string extension in extensions)
+                    {
+                        if (file.EndsWith(extension, StringComparison.OrdinalIgnoreCase))
+                        {
+                            files.Add(file);
+                            break;
+                        }
+                    }
                 }
             }
             return files;
-        }
-
-        /// <summary>Reads an asset file, XML or binary, without showing it; null when it does not load.</summary>
-        private static HPSerializable LoadAsset(string fileName, Type assetType)
-        {
-            bool needsSave;
-            HPSerializable asset = null;
-            if (File.ReadAllText(fileName).TrimStart().StartsWith("<"))
-                return HPXmlSerializer.Load(fileName, out asset, out needsSave) ? asset : null;
-            asset = (HPSerializable)Activator.CreateInstance(assetType);
-            return HPSerializable.SerializeBinaryFile(fileName, ref asset, false, out needsSave) ? asset : null;
         }
 
         /// <summary>The string table file's entries, key to text; empty when there is no string table.</summary>

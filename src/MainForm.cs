@@ -110,9 +110,13 @@ namespace DG2Editor
         #endregion
 
         #region Assets
-        /// <summary>Every asset type: each serializable class that names a file extension.</summary>
+        private static List<HPSerializable> sAssetTypes;
+
+        /// <summary>Every asset type: each serializable class that names a file extension (found once).</summary>
         public static List<HPSerializable> GetAssetTypes()
         {
+            if (sAssetTypes != null)
+                return sAssetTypes;
             List<HPSerializable> assetTypes = new List<HPSerializable>();
             foreach (Type type in HPSerializable.GetSubclassTypes(typeof(HPSerializable)))
             {
@@ -123,7 +127,23 @@ namespace DG2Editor
                     assetTypes.Add(asset);
             }
             assetTypes.Sort(delegate(HPSerializable a, HPSerializable b) { return string.Compare(a.DisplayName, b.DisplayName, StringComparison.OrdinalIgnoreCase); });
+            sAssetTypes = assetTypes;
             return assetTypes;
+        }
+
+        /// <summary>The ending of an asset type's file names: "." and its FileExtension.</summary>
+        public static string GetAssetFileEnding(HPSerializable asset)
+        {
+            return "." + asset.FileExtension.TrimStart('.');
+        }
+
+        /// <summary>Reads an asset file of the type, XML (it starts with '&lt;') or binary, without showing it.</summary>
+        public static bool LoadAssetFile(string fileName, Type type, out HPSerializable asset, out bool isXml, out bool needsSave)
+        {
+            isXml = File.ReadAllText(fileName).TrimStart().StartsWith("<");
+            asset = isXml ? null : (HPSerializable)Activator.CreateInstance(type);
+            bool loaded = isXml ? HPXmlSerializer.Load(fileName, out asset, out needsSave) : HPSerializable.SerializeBinaryFile(fileName, ref asset, false, out needsSave);
+            return loaded && asset != null && type.IsInstanceOfType(asset);
         }
 
         /// <summary>The asset type whose extension ends the file name (the longest that does), or null.</summary>
@@ -133,7 +153,7 @@ namespace DG2Editor
             int foundLength = 0;
             foreach (HPSerializable asset in GetAssetTypes())
             {
-                string extension = "." + asset.FileExtension.TrimStart('.');
+                string extension = GetAssetFileEnding(asset);
                 if (fileName.EndsWith(extension, StringComparison.OrdinalIgnoreCase) && extension.Length > foundLength)
                 {
                     found = asset.GetType();
@@ -157,11 +177,9 @@ namespace DG2Editor
                 Output.Add(mOutput, Output.MessageType.Error, "No asset type has the extension of " + fileName);
                 return false;
             }
-            bool isXml = File.ReadAllText(fileName).TrimStart().StartsWith("<");
-            HPSerializable asset = isXml ? null : (HPSerializable)Activator.CreateInstance(type);
-            bool needsSave;
-            bool loaded = isXml ? HPXmlSerializer.Load(fileName, out asset, out needsSave) : HPSerializable.SerializeBinaryFile(fileName, ref asset, false, out needsSave);
-            if (!loaded || asset == null || !type.IsInstanceOfType(asset))
+            HPSerializable asset;
+            bool isXml, needsSave;
+            if (!LoadAssetFile(fileName, type, out asset, out isXml, out needsSave))
             {
                 Output.Add(mOutput, Output.MessageType.Error, "Failed to open " + fileName);
                 return false;
