@@ -199,7 +199,7 @@ namespace DRARORO
 				value = (T)Enum.ToObject(type, raw);
 				return true;
 			}
-			object data = (type == typeof(string) && value == null) ? "" : (object)value;
+			object data = value;
 			if (!SerializePrimitive(context, stream, save, ref data, type)) return false;
 			value = (T)data;
 			return true;
@@ -285,10 +285,6 @@ namespace DRARORO
 					context.OldToNewObjectMap[id] = obj;
 					existing = obj;
 				}
-				else if (id == 0)
-				{
-					existing = null;
-				}
 				items.Add((T)existing);
 			}
 			return true;
@@ -328,6 +324,14 @@ namespace DRARORO
 			return obj.Serialize(context, stream, false) && obj.PostSerialize(context, false);
 		}
 
+		/// <summary>One whole pass over a stream: SerializeBegin, the object, SerializeEnd.</summary>
+		private static bool SerializePass(HPSerializationContext context, HPStream stream, bool save, ref HPSerializable obj)
+		{
+			bool success = SerializeBegin(context, stream, save);
+			success = success && Serialize(context, stream, save, ref obj);
+			return success && SerializeEnd(context, stream, save);
+		}
+
 		/// <summary>The object's own chunk, as the engine commands carry it.</summary>
 		public static bool ExportToBinaryBytes(object obj, out byte[] data)
 		{
@@ -337,9 +341,7 @@ namespace DRARORO
 			HPStream stream = new HPStream();
 			HPSerializationContext context = new HPSerializationContext();
 			stream.OpenMemoryStream();
-			bool success = SerializeBegin(context, stream, true);
-			success = success && Serialize(context, stream, true, ref serializable);
-			success = success && SerializeEnd(context, stream, true);
+			bool success = SerializePass(context, stream, true, ref serializable);
 			if (success) data = stream.Data;
 			stream.CloseFile();
 			return success;
@@ -352,9 +354,7 @@ namespace DRARORO
 			HPStream stream = new HPStream();
 			HPSerializationContext context = new HPSerializationContext();
 			stream.OpenMemoryStream(data);
-			bool success = SerializeBegin(context, stream, false);
-			success = success && Serialize(context, stream, false, ref obj);
-			success = success && SerializeEnd(context, stream, false);
+			bool success = SerializePass(context, stream, false, ref obj);
 			stream.CloseFile();
 			return success;
 		}
@@ -370,9 +370,7 @@ namespace DRARORO
 			try
 			{
 				bool success = obj == null || obj.CustomSerializeBegin(context, save);
-				success = success && SerializeBegin(context, stream, save);
-				success = success && Serialize(context, stream, save, ref obj);
-				success = success && SerializeEnd(context, stream, save);
+				success = success && SerializePass(context, stream, save, ref obj);
 				success = success && obj.CustomSerializeComplete(context, save);
 				needsSave = mAnyNeedsSave;
 				return success;
