@@ -35,7 +35,7 @@ namespace DRARORO
 
         #region Properties
         /// <summary>The folder holding the assets; the current folder by default.</summary>
-        public string AssetRoot { get { return Path.GetFullPath(Get("AssetRoot", ".") == "" ? "." : Get("AssetRoot", ".")); } }
+        public string AssetRoot { get { string root = Get("AssetRoot", ""); return Path.GetFullPath(root == "" ? "." : root); } }
         public string EngineExe { get { return Get("EngineExe", ""); } }
         public string EngineArgs { get { return Get("EngineArgs", ""); } }
         public string EngineMachine { get { return Get("EngineMachine", "localhost"); } }
