@@ -137,10 +137,11 @@ namespace DG2Editor
             return "." + asset.FileExtension.TrimStart('.');
         }
 
-        /// <summary>Reads an asset file of the type, XML (it starts with '&lt;') or binary, without showing it.</summary>
+        /// <summary>Reads an asset file of the type, XML (it starts with an XML declaration or &lt;HPXml) or binary, without showing it.</summary>
         public static bool LoadAssetFile(string fileName, Type type, out HPSerializable asset, out bool isXml, out bool needsSave)
         {
-            isXml = File.ReadAllText(fileName).TrimStart().StartsWith("<");
+            string text = File.ReadAllText(fileName).TrimStart();
+            isXml = text.StartsWith("<?xml") || text.StartsWith("<HPXml");
             asset = isXml ? null : (HPSerializable)Activator.CreateInstance(type);
             bool loaded = isXml ? HPXmlSerializer.Load(fileName, out asset, out needsSave) : HPSerializable.SerializeBinaryFile(fileName, ref asset, false, out needsSave);
             return loaded && asset != null && type.IsInstanceOfType(asset);
@@ -168,7 +169,7 @@ namespace DG2Editor
             ShowAsset((HPSerializable)Activator.CreateInstance(type), null, true);
         }
 
-        /// <summary>Opens an asset file, binary or XML (an XML file starts with '&lt;').</summary>
+        /// <summary>Opens an asset file, binary or XML.</summary>
         public bool OpenAsset(string fileName)
         {
             Type type = GetAssetTypeForFile(fileName);

@@ -134,6 +134,18 @@ namespace Editor.Tests
                     asset = (AssetModeSettings)SaveAndReopen(form, binary);
                     Assert.NotEqual((byte)'<', File.ReadAllBytes(binary)[0]);
                     Assert.Equal(new[] { 1f, 5f, 3f }, new[] { asset.mBasePosition.X, asset.mBasePosition.Y, asset.mBasePosition.Z });
+
+                    // A binary file whose first byte (its size's low byte) reads as '<' still opens as binary.
+                    string edge = Path.Combine(root, "edge.difficulty");
+                    HPSerializable difficulty = new DifficultyDescription();
+                    string id = "";
+                    do
+                    {
+                        ((DifficultyDescription)difficulty).mId = id += "a";
+                        Assert.True(HPSerializable.SerializeBinaryFile(edge, ref difficulty, true, out needsSave));
+                    } while (File.ReadAllBytes(edge)[0] != '<');
+                    Assert.True(form.OpenAsset(edge));
+                    Assert.Equal(((DifficultyDescription)difficulty).mId, ((DifficultyDescription)form.Asset).mId);
                     form.Close();
                 }
             });
