@@ -569,7 +569,7 @@ namespace DRARORO
 		}
 
 		private Control mRootControl;
-		private ToolTip mToolTip = new ToolTip();
+		private ToolTip mToolTip = new ToolTip { ShowAlways = true };
 		private bool mDirty = false;
 		private string mXmlFileName;
 		private Output mOutput;

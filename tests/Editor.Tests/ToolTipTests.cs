@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -35,6 +36,11 @@ namespace Editor.Tests
                     ToolTip toolTip = (ToolTip)typeof(GlobalToolTips).GetField("mToolTip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form.ToolTips);
                     TextBox target = EditingTests.Find<TextBox>(form.OutputWindow);
                     Assert.True(Ui.Pump(2000, () => toolTip.GetToolTip(target) == "Messages from every part"));
+                    // It shows when the mouse rests on the control, though the docked window's form is never the active one.
+                    bool shown = false;
+                    toolTip.Popup += (s, e) => shown |= e.AssociatedControl == target;
+                    ControlTests.Raise(target, "OnMouseEnter", EventArgs.Empty);
+                    Assert.True(Ui.Pump(5000, () => shown));
                     form.Close();
                 }
             });
