@@ -103,8 +103,8 @@ namespace DRARORO
             mUpdating = true;
             // GetHue returns degrees from 0 to 360, so dividing by 60 matches the mHue scale.
             mHue = mColor.GetHue() / 60;
-            mSat = mColor.GetSaturation();
-            mVal = mColor.GetBrightness();
+            mVal = Math.Max(mColor.R, Math.Max(mColor.G, mColor.B)) / 255f;
+            mSat = mVal == 0 ? 0 : 1 - Math.Min(mColor.R, Math.Min(mColor.G, mColor.B)) / 255f / mVal;
             ClampHSV();
             UpdateProperties();
             mUpdating = false;

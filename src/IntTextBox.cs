@@ -83,8 +83,8 @@ namespace DRARORO
 
                 int result = 0;
                 result = 0;
-                if (val.Length > 0)
-                    result = Int32.Parse(val);
+                if (val.Length > 0 && !Int32.TryParse(val, out result))
+                    result = mMax;
 
                 if (result < mMin)
                     result = mMin;

@@ -158,6 +158,13 @@ namespace Editor.Tests
                 Click(field, new Point(field.Width / 2, field.Height / 2)); // hue 3 (cyan), half saturation
                 Assert.Equal(180, selector.Hue);
                 Assert.Equal(0.5f, field.Sat, 0.02f);
+                // A set colour keeps its value and saturation when only the hue is edited.
+                selector.Color = Color.FromArgb(255, 0, 0);
+                EditingTests.Find<IntTextBox>(selector, "intTextBoxHue").Text = "120";
+                Assert.Equal(Color.FromArgb(0, 255, 0).ToArgb(), selector.Color.ToArgb());
+                // A number past the range is clamped to the maximum.
+                EditingTests.Find<IntTextBox>(selector, "intTextBoxRed").Text = "99999999999";
+                Assert.Equal(Color.FromArgb(255, 255, 0).ToArgb(), selector.Color.ToArgb());
             });
             Hosted(new ColorSelectorWithAlpha(), selector =>
             {
@@ -165,6 +172,9 @@ namespace Editor.Tests
                 EditingTests.Find<IntTextBox>(selector, "intTextBoxAlpha").Text = "128";
                 Assert.Equal(Color.FromArgb(128, 0, 0, 255), selector.Color);
                 Assert.Equal(selector.Color, EditingTests.Find<ColorPreview>(selector).BackColor);
+                selector.Color = Color.FromArgb(255, 128, 0, 0);
+                EditingTests.Find<IntTextBox>(selector, "intTextBoxHue").Text = "120";
+                Assert.Equal(Color.FromArgb(255, 0, 128, 0), selector.Color);
             });
         }
 
