@@ -247,6 +247,7 @@ namespace DRARORO
             offset += IntPtr.Size; //for some reason the memory for an int is reserved but empty.
 
             IntPtr peerHandle = System.Runtime.InteropServices.Marshal.ReadIntPtr(eventPtr, offset);
+            if (peerHandle != IntPtr.Zero) netEvent.connection = new DRARORONetworkConnection { Handle = peerHandle };
             offset += IntPtr.Size;
 
             netEvent.channelID = System.Runtime.InteropServices.Marshal.ReadByte(eventPtr, offset);
@@ -300,6 +301,7 @@ namespace DRARORO
             offset += IntPtr.Size; //for some reason the memory for an int is reserved but empty.
 
             IntPtr peerHandle = System.Runtime.InteropServices.Marshal.ReadIntPtr(eventPtr, offset);
+            if (peerHandle != IntPtr.Zero) netEvent.connection = new DRARORONetworkConnection { Handle = peerHandle };
             offset += IntPtr.Size;
 
             netEvent.channelID = System.Runtime.InteropServices.Marshal.ReadByte(eventPtr, offset);

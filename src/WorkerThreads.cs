@@ -207,10 +207,10 @@ namespace DRARORO
             {
                 get
                 {
-                    int count = mInTask ? 1 : 0;
+                    int count;
                     lock (mLock)
                     {
-                        count += mQueuedTasks.Count;
+                        count = (mInTask ? 1 : 0) + mQueuedTasks.Count;
                     }
                     return count;
                 }
@@ -237,11 +237,11 @@ namespace DRARORO
                         if (mQueuedTasks.Count > 0)
                         {
                             t = mQueuedTasks.Dequeue();
+                            mInTask = true;
                         }
                     }
                     if (t != null)
                     {
-                        mInTask = true;
                         t.Method(t.Param);
                         mInTask = false;
                     }

@@ -106,6 +106,16 @@ namespace Editor.Tests
                 Assert.Equal(new[] { "slow", "pinned", "second" }, order.Where(n => ran[n] == ran["slow"]).Take(3));
                 Assert.NotSame(ran["first"], ran["slow"]);
                 Assert.DoesNotContain(Thread.CurrentThread, ran.Values);
+                // Over many rounds, a flush never runs while a task handed out before it is still going.
+                for (int round = 0; round < 200; round++)
+                {
+                    int done = 0, atFlush = -1;
+                    for (int i = 0; i < 10; i++)
+                        workers.AddTask(p => { Thread.SpinWait(1000); Interlocked.Increment(ref done); }, null);
+                    workers.InsertFlush(p => atFlush = done);
+                    Assert.True(SpinWait.SpinUntil(() => { for (int i = 0; i < 1000 && atFlush < 0; i++) workers.Update(); return atFlush >= 0; }, 5000));
+                    Assert.Equal(10, atFlush);
+                }
             }
             finally
             {
@@ -281,7 +291,7 @@ namespace Editor.Tests
         }
 
         [Fact]
-        public void NetworkServerHostAcceptsAClientAndReceivesItsPackets()
+        public void NetworkServerHostAcceptsAClientReceivesItsPacketsAndReplies()
         {
             DRARORONet network = new DRARORONet();
             Assert.True(network.Initialize());
@@ -289,12 +299,13 @@ namespace Editor.Tests
             Assert.NotNull(server);
             DRARORONetworkHost client = network.CreateNetworkHostClient((IntPtr)1, 0, 0);
             DRARORONetworkConnection connection = client.Connect("localhost", 4985, 4);
-            List<DRARORONetworkEvent> events = new List<DRARORONetworkEvent>();
+            List<DRARORONetworkEvent> events = new List<DRARORONetworkEvent>(), clientEvents = new List<DRARORONetworkEvent>();
             Func<bool> service = delegate
             {
                 DRARORONetworkEvent e = server.ServiceConnectionAndGetEvent(5);
                 if (e != null) events.Add(e);
-                client.ServiceConnectionAndGetEvent(5);
+                e = client.ServiceConnectionAndGetEvent(5);
+                if (e != null) clientEvents.Add(e);
                 return false;
             };
             Assert.True(SpinWait.SpinUntil(() => service() || connection.State == DRARORONetworkConnection.ConnectionState.Connected && events.Any(e => e.eventType == DRARORONetworkEvent.Type.Connect), 5000));
@@ -303,6 +314,10 @@ namespace Editor.Tests
             DRARORONetworkEvent received = events.First(e => e.eventType == DRARORONetworkEvent.Type.Receive);
             Assert.Equal(2, received.channelID);
             Assert.Equal("hello\0", Encoding.ASCII.GetString(received.packetData));
+            // The event names the peer that sent it, so the server answers through it.
+            Assert.True(received.connection.SendReliable(1, "back"));
+            Assert.True(SpinWait.SpinUntil(() => service() || clientEvents.Any(e => e.eventType == DRARORONetworkEvent.Type.Receive), 5000));
+            Assert.Equal("back\0", Encoding.ASCII.GetString(clientEvents.First(e => e.eventType == DRARORONetworkEvent.Type.Receive).packetData));
             network.DestroyHost(client);
             network.DestroyHost(server);
             network.Shutdown();
