@@ -90,6 +90,10 @@ namespace DRARORO
                     }
                     mAlphaValues.Sort(CompareT);
                 }
+                if (mSelectedAlpha != null && !mAlphaValues.Contains(mSelectedAlpha))
+                {
+                    mSelectedAlpha = null;
+                }
 
                 UpdateDisplay(); 
             }
@@ -292,6 +296,7 @@ namespace DRARORO
                 ia.SetWrapMode(WrapMode.TileFlipX);
 
                 e.Graphics.DrawImage(mPreviewImage, rcDest, 0, 0, mPreviewImage.Width, mPreviewImage.Height, GraphicsUnit.Pixel, ia);
+                ia.Dispose();
             }
 
             Pen pBorder = new Pen(Color.Black);
@@ -330,6 +335,9 @@ namespace DRARORO
                 e.Graphics.DrawRectangle(pBorder, rc1);
                 e.Graphics.DrawRectangle(pCentre, rc2);
             }
+
+            pBorder.Dispose();
+            pCentre.Dispose();
         }
 
         private AlphaT FindAlphaAtT(float t)
