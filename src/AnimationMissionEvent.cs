@@ -241,7 +241,7 @@ namespace DRARORO
               }
             case "mAnimationEventName":
               {
-                mAnimationEventName = node.InnerXml;
+                mAnimationEventName = node.InnerText;
                 return true;
               }
             case "mLoop":
