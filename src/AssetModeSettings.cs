@@ -379,7 +379,7 @@ namespace DRARORO
                     mMovementRate = float.Parse(node.InnerXml);
                     return true;
                 case "mParticleEffectName":
-                    mParticleEffectName = node.InnerXml;
+                    mParticleEffectName = node.InnerText;
                     return true;
                 case "mRepeatParticleEffectsAtEnd":
                     mRepeatParticleEffectsAtEnd = bool.Parse(node.InnerXml);
