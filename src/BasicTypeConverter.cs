@@ -19,15 +19,15 @@ namespace DRARORO {
         override public object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destType) {
             if (value.GetType() == typeof(HPVector2)) {
                 HPVector2 vector = value as HPVector2;
-                return string.Format("{0}, {1}", vector.X, vector.Y);
+                return string.Format(CultureInfo.InvariantCulture, "{0}, {1}", vector.X, vector.Y);
             }
             if (value.GetType() == typeof(HPVector3)) {
                 HPVector3 vector = value as HPVector3;
-                return string.Format("{0}, {1}, {2}", vector.X, vector.Y, vector.Z);
+                return string.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}", vector.X, vector.Y, vector.Z);
             }
             if (value.GetType() == typeof(HPColor)) {
                 HPColor color = value as HPColor;
-                return string.Format("R={0}, G={1}, B={2}, A={3}", color.R, color.G, color.B, color.A);
+                return string.Format(CultureInfo.InvariantCulture, "R={0}, G={1}, B={2}, A={3}", color.R, color.G, color.B, color.A);
             }
             return "";
         }
@@ -47,10 +47,10 @@ namespace DRARORO {
                     // set. For example, "5, x" sets X to 5 and leaves Y unchanged.
                     try {
                         if (components.Length > 0) {
-                            vector.X = Convert.ToSingle(components[0]);
+                            vector.X = Convert.ToSingle(components[0], CultureInfo.InvariantCulture);
                         }
                         if (components.Length > 1) {
-                            vector.Y = Convert.ToSingle(components[1]);
+                            vector.Y = Convert.ToSingle(components[1], CultureInfo.InvariantCulture);
                         }                        
                     }
                     catch { 
@@ -62,13 +62,13 @@ namespace DRARORO {
                     string[] components = txt.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     try {
                         if (components.Length > 0) {
-                            vector.X = Convert.ToSingle(components[0]);
+                            vector.X = Convert.ToSingle(components[0], CultureInfo.InvariantCulture);
                         }
                         if (components.Length > 1) {
-                            vector.Y = Convert.ToSingle(components[1]);
+                            vector.Y = Convert.ToSingle(components[1], CultureInfo.InvariantCulture);
                         }
                         if (components.Length > 2) {
-                            vector.Z = Convert.ToSingle(components[2]);
+                            vector.Z = Convert.ToSingle(components[2], CultureInfo.InvariantCulture);
                         }
                     }
                     catch {
@@ -82,16 +82,16 @@ namespace DRARORO {
                     string[] components = txt.Split(new char[] { ',', 'R', 'G', 'B', 'A', '=', ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     try {
                         if (components.Length > 0) {
-                            color.R = Convert.ToSingle(components[0]);
+                            color.R = Convert.ToSingle(components[0], CultureInfo.InvariantCulture);
                         }
                         if (components.Length > 1) {
-                            color.G = Convert.ToSingle(components[1]);
+                            color.G = Convert.ToSingle(components[1], CultureInfo.InvariantCulture);
                         }
                         if (components.Length > 2) {
-                            color.B = Convert.ToSingle(components[2]);
+                            color.B = Convert.ToSingle(components[2], CultureInfo.InvariantCulture);
                         }
                         if (components.Length > 3) {
-                            color.A = Convert.ToSingle(components[3]);
+                            color.A = Convert.ToSingle(components[3], CultureInfo.InvariantCulture);
                         }
                     }
                     catch {
