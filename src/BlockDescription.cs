@@ -350,7 +350,7 @@ namespace DRARORO
 				}
 				case "mStringTags":
 				{
-					mStringTags = node.InnerXml;
+					mStringTags = node.InnerText;
 					retVal = true;
 					break;
 				}
