@@ -270,12 +270,12 @@ namespace DRARORO
               }
             case "mAnimationBucketName":
               {
-                mAnimationBucketName = node.InnerXml;
+                mAnimationBucketName = node.InnerText;
                 return true;
               }
             case "mBlockGroupName":
               {
-                mBlockGroupName = node.InnerXml;
+                mBlockGroupName = node.InnerText;
                 return true;
               }
             case "mLoopState":
