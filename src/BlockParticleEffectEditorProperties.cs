@@ -142,10 +142,10 @@ namespace DRARORO
                         return (bSuccess);
                     }
                 case "mBoneName":
-                    mBoneName = node.InnerXml;
+                    mBoneName = node.InnerText;
                     return true;
                 case "mEffectName":
-                    mEffectName = node.InnerXml;
+                    mEffectName = node.InnerText;
                     return true;
             }
 
