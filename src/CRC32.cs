@@ -46,7 +46,7 @@ namespace DRARORO
 
         private static void InitializeTable(UInt32 polynomial)
         {
-            mTable = new UInt32[256];
+            UInt32[] table = new UInt32[256];
 
             for (UInt32 i = 0; i < 256; i++)
             {
@@ -59,8 +59,11 @@ namespace DRARORO
                         v >>= 1;
                 }
 
-                mTable[i] = v;
+                table[i] = v;
             }
+
+            System.Threading.Thread.MemoryBarrier();
+            mTable = table;
         }
 
         private UInt32 CalculateCRC(UInt32 seed, byte[] buffer, int offset, int count)
