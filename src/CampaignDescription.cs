@@ -181,7 +181,7 @@ case @"base":
     return rv;
 case @"mId":
     {
-    mId = node.InnerXml;
+    mId = node.InnerText;
     return true;
     }
 case @"mIsMultiplayerOnly":
@@ -197,12 +197,12 @@ case @"mSortOrder":
   
 case @"mStringIdDesc":
     {
-    mStringIdDesc = node.InnerXml;
+    mStringIdDesc = node.InnerText;
     return true;
     }
 case @"mStringIdName":
     {
-    mStringIdName = node.InnerXml;
+    mStringIdName = node.InnerText;
     return true;
     }
             }
