@@ -182,27 +182,27 @@ if (ok) ok = Serialize(context, stream, save, ref _mCampaignId);
                     }
                 case "mCampaignId":
                     {
-                        mCampaignId = node.InnerXml;
+                        mCampaignId = node.InnerText;
                         return true;
                     }
                 case "mChapterSelectionImage":
                     {
-                        mChapterSelectionImage = node.InnerXml;
+                        mChapterSelectionImage = node.InnerText;
                         return true;
                     }
                 case "mChapterSelectionSWF":
                     {
-                        mChapterSelectionSWF = node.InnerXml;
+                        mChapterSelectionSWF = node.InnerText;
                         return true;
                     }
                 case "mId":
                     {
-                        mId = node.InnerXml;
+                        mId = node.InnerText;
                         return true;
                     }
                 case "mMissionSelectionImage":
                     {
-                        mMissionSelectionImage = node.InnerXml;
+                        mMissionSelectionImage = node.InnerText;
                         return true;
                     }
                 case "mSortOrder":
@@ -212,12 +212,12 @@ if (ok) ok = Serialize(context, stream, save, ref _mCampaignId);
                     }
                 case "mStringIdDesc":
                     {
-                        mStringIdDesc = node.InnerXml;
+                        mStringIdDesc = node.InnerText;
                         return true;
                     }
                 case "mStringIdName":
                     {
-                        mStringIdName = node.InnerXml;
+                        mStringIdName = node.InnerText;
                         return true;
                     }
                 default:
