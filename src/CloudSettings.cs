@@ -322,7 +322,7 @@ namespace DRARORO
 				}
 				case "mCloudTextureFileName":
 				{
-					mCloudTextureFileName = node.InnerXml;
+					mCloudTextureFileName = node.InnerText;
 					return true;
 				}
 				case "mEnabled":
