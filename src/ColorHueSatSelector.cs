@@ -183,6 +183,7 @@ namespace DRARORO
 			PointF Point = new PointF((Hue / cMaxHue) * Width, Sat * Height);
 			// Flips Y back to screen coordinates and centres a 6-pixel circle on the point.
 			e.Graphics.DrawEllipse(onPen, Point.X - cPointRadius, Height - Point.Y - cPointRadius, cPointRadius * 2, cPointRadius * 2);
+			onPen.Dispose();
 
 		}
 	}
