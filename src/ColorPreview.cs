@@ -35,7 +35,10 @@ namespace DRARORO
 					e.Graphics.FillRectangle(brushes[c], rect);
 				}
 			}
-			e.Graphics.FillRectangle(new SolidBrush(BackColor), new Rectangle(0, 0, Width, Height));
+			foreach (var brush in brushes)
+				brush.Dispose();
+			using (var backBrush = new SolidBrush(BackColor))
+				e.Graphics.FillRectangle(backBrush, new Rectangle(0, 0, Width, Height));
 		}
 
         /// <summary> 
