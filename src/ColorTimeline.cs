@@ -370,6 +370,8 @@ namespace DRARORO
                     if (adj > 1.0f) adj = 1.0f;
                     if (adj < 0.0f) adj = 0.0f;
                     mSelectedColor.Color = StaticMethods.GetRGBFromHSV(1, 1, adj, 255);
+                    if (ValueChanged != null)
+                        ValueChanged(this, null);
                     UpdateDisplay();
                     // Remember the new color so that later new stops reuse it, as the
                     // SelectedColor setter does.
@@ -419,6 +421,7 @@ namespace DRARORO
                 ia.SetWrapMode(System.Drawing.Drawing2D.WrapMode.TileFlipX);
                 e.Graphics.DrawImage(mPreviewImage, dest, 0, 0, mPreviewImage.Width, 
                     mPreviewImage.Height, GraphicsUnit.Pixel, ia);
+                ia.Dispose();
             }
             //Draw the color rectangles
             Pen b = new System.Drawing.Pen(Color.Black);
@@ -454,6 +457,8 @@ namespace DRARORO
                 e.Graphics.DrawRectangle(b, border);
                 e.Graphics.DrawRectangle(w, color);
             }
+            b.Dispose();
+            w.Dispose();
         }
 
         /// <summary>
