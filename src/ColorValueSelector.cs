@@ -64,6 +64,11 @@ namespace DRARORO
             {
                 components.Dispose();
             }
+            if (disposing && mPreviewImage != null)
+            {
+                mPreviewImage.Dispose();
+                mPreviewImage = null;
+            }
             base.Dispose(disposing);
         }
 
@@ -248,6 +253,7 @@ namespace DRARORO
                 ia.SetWrapMode(WrapMode.Tile);
                 e.Graphics.DrawImage(mPreviewImage, previewRectangle, 0, 0, mPreviewImage.Width, mPreviewImage.Height,
                                      GraphicsUnit.Pixel, ia);
+                ia.Dispose();
             }
 
             Pen p = new Pen(Color.Black);
@@ -265,6 +271,7 @@ namespace DRARORO
             // trianglePadding/2 above and below it, 6 pixels each at width 28.
             Point[] pp = {p1, p2, p3, p1};
             e.Graphics.DrawPolygon(p, pp);
+            p.Dispose();
         }
 
         /// <summary>
