@@ -914,6 +914,10 @@ namespace DRARORO
                         mAxisFont, textBrush, screenPt.X + cAxisTextOffsetX.X, panelGridAxisX.Top + cAxisTextOffsetX.Y, flags);
                 }
             }
+
+            textBrush.Dispose();
+            lineType.Dispose();
+            flags.Dispose();
         }
 
         /// <summary>
@@ -944,6 +948,10 @@ namespace DRARORO
                         mAxisFont, textBrush, panelGridAxisY.Right - cAxisTextOffsetY.X, screenPt.Y + cAxisTextOffsetY.Y, flags);
                 }
             }
+
+            textBrush.Dispose();
+            lineType.Dispose();
+            flags.Dispose();
         }
 
         /// <summary>
@@ -1055,6 +1063,10 @@ namespace DRARORO
                 int last = curve.Points.Count-1;
                 g.DrawLine(linePen, WorldToScreen(curve.Points[last]), 
                     WorldToScreen(new PointF(mWorldRectangle.Right, curve.Points[last].Y)));
+
+                pointPen.Dispose();
+                selectedPointPen.Dispose();
+                linePen.Dispose();
             }
         }
 
@@ -1069,7 +1081,10 @@ namespace DRARORO
             // draw vertical lines
             Pen gridLinePen = new Pen(mMainGridColor);
 
-            g.FillRectangle(Brushes.White, mGraphRectangle);
+            using (Brush backgroundBrush = new SolidBrush(panelGridArea.BackColor))
+            {
+                g.FillRectangle(backgroundBrush, mGraphRectangle);
+            }
 
             int lastX = -100;
             for (float x = mViewRectangle.Left; x < mViewRectangle.Right; x += mStepSize.Width)
@@ -1102,6 +1117,8 @@ namespace DRARORO
 
             // draw border around graph area
             g.DrawRectangle(Pens.Black, mGraphRectangle);
+
+            gridLinePen.Dispose();
         }
 
         /// <summary>
@@ -1175,7 +1192,7 @@ namespace DRARORO
             Curve curve = SelectedCurve;
             // Refuses the point once the count check against mMaxPointsPerCurve fails; nothing is
             // changed or raised.
-            if (curve.Points.Count + 1 >= mMaxPointsPerCurve)
+            if (curve.Points.Count >= mMaxPointsPerCurve)
             {
                 // do not add if we are at the max
                 return;
@@ -1378,7 +1395,7 @@ namespace DRARORO
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
 
-            if (PointSelected)
+            if (PointSelected && !floatTextBoxPointX.ContainsFocus && !floatTextBoxPointY.ContainsFocus)
             {
                 // shift the point using the arrow keys
                 if (keyData == Keys.Delete)
