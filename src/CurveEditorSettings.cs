@@ -122,12 +122,12 @@ if (ok) ok = Serialize(context, stream, save, ref _mFileToLoad);
                     }
                 case "mFileToLoad":
                     {
-                        mFileToLoad = node.InnerXml;
+                        mFileToLoad = node.InnerText;
                         return true;
                     }
                 case "mSaveAsFilename":
                     {
-                        mSaveAsFilename = node.InnerXml;
+                        mSaveAsFilename = node.InnerText;
                         return true;
                     }
                 default:
