@@ -907,14 +907,14 @@ namespace DRARORO
           foreach (XmlNode nd in node.ChildNodes)
           {
 
-            mMaterialListName.Add(nd.InnerXml);
+            mMaterialListName.Add(nd.InnerText);
           }
 					return true;
 
 				case "mMinViewingDistance":
 					mMinViewingDistance = float.Parse(node.InnerXml); return true;
 				case "mModelFileName":
-					mModelFileName = node.InnerXml; return true;
+					mModelFileName = node.InnerText; return true;
         default:
           return base.SerializeMemberFromXml(context, node);
       }
