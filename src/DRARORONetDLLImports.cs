@@ -17,17 +17,14 @@ namespace DRARORO
 	{
 		/// <summary>
 		/// Arrays of this struct are passed behind an IntPtr to enet_socket_send and
-		/// enet_socket_receive, so its bytes must match the native layout exactly. FieldOffset, not
-		/// declaration order, puts the length at offset 0 and the data pointer at offset 8, in 16
-		/// bytes.
+		/// enet_socket_receive, so its bytes must match the native layout exactly. Declaration
+		/// order puts the length first and the data pointer after it, each pointer-sized.
 		/// </summary>
-		[StructLayout(LayoutKind.Explicit, Size = 16)]
+		[StructLayout(LayoutKind.Sequential)]
 		public struct ENetBuffer
 		{
-            [FieldOffset(8)]
-            public IntPtr data;
-            [FieldOffset(0)]
             public IntPtr dataLength;
+            public IntPtr data;
 		}
 
 		#region enet invoke
