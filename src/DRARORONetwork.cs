@@ -109,6 +109,8 @@ namespace DRARORO
 				incomingBandwidthLimit,
 				outgoingBandwidthLimit);
 			
+			Marshal.FreeHGlobal(networkAddressPointer);
+			
 			if(hostIDPointer == (IntPtr)0)
 			{
 				return null;
