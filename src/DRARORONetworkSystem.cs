@@ -93,6 +93,7 @@ namespace DRARORO
 
             if (peerSendReturn < 0)
             {
+                DRARORONetDLLImports.enet_packet_destroy(packet);
                 return false;
             }
 
@@ -115,6 +116,7 @@ namespace DRARORO
 
             if (peerSendReturn < 0)
             {
+                DRARORONetDLLImports.enet_packet_destroy(packet);
                 return false;
             }
 
@@ -180,7 +182,8 @@ namespace DRARORO
 
             DRARORONetworkConnection connection = new DRARORONetworkConnection();
             connection.Handle = ptrNewPeer;
-            connections.Add(connection);
+            if (connection.IsValid())
+                connections.Add(connection);
             return connection;
         }
 
@@ -197,7 +200,8 @@ namespace DRARORO
 
             DRARORONetworkConnection connection = new DRARORONetworkConnection();
             connection.Handle = ptrNewPeer;
-            connections.Add(connection);
+            if (connection.IsValid())
+                connections.Add(connection);
             return connection;
         }
 
