@@ -133,13 +133,13 @@ namespace DRARORO
                     }
                     return result;
                 case "mId":
-                    mId = node.InnerXml;
+                    mId = node.InnerText;
                     return true;
                 case "mItemAssets":
                     mItemAssets = new SerializableList<string>();
                     foreach (XmlNode child in node.ChildNodes)
                     {
-                        mItemAssets.Add(child.InnerXml);
+                        mItemAssets.Add(child.InnerText);
                     }
                     return true;
                 case "mItemAwardTimeThresholdMultiplier":
@@ -152,10 +152,10 @@ namespace DRARORO
                     mSortOrder = int.Parse(node.InnerXml);
                     return true;
                 case "mStringIdDesc":
-                    mStringIdDesc = node.InnerXml;
+                    mStringIdDesc = node.InnerText;
                     return true;
                 case "mStringIdName":
-                    mStringIdName = node.InnerXml;
+                    mStringIdName = node.InnerText;
                     return true;
                 default:
                     return base.SerializeMemberFromXml(context, node);
