@@ -166,7 +166,7 @@ namespace DRARORO
                         item.Bounds = new Rectangle(clientRectangle.X, clientRectangle.Y + y, mLeftDockWidth, item.dockSize);
                         y += item.dockSize;
                     }
-                    if (clientRectangle.Height - y < minSize && item.dockSize == 0)
+                    if (item == children[(int)DockStyle.Left][children[(int)DockStyle.Left].Count - 1] && item.dockSize == 0)
                     {
                         item.Height += clientRectangle.Height - y;
                         break;
@@ -207,7 +207,7 @@ namespace DRARORO
                         item.Bounds = new Rectangle(clientRectangle.Right - mRightDockWidth, clientRectangle.Y + y, mRightDockWidth, item.dockSize);
                         y += item.dockSize;
                     }
-                    if (clientRectangle.Height - y < minSize && item.dockSize == 0)
+                    if (item == children[(int)DockStyle.Right][children[(int)DockStyle.Right].Count - 1] && item.dockSize == 0)
                     {
                         item.Height += clientRectangle.Height - y;
                         break;
@@ -248,7 +248,7 @@ namespace DRARORO
                         item.Bounds = new Rectangle(clientRectangle.X + x, 0, item.dockSize, mTopDockHeight);
                         x += item.dockSize;
                     }
-                    if (clientRectangle.Width - x < minSize && item.dockSize == 0)
+                    if (item == children[(int)DockStyle.Top][children[(int)DockStyle.Top].Count - 1] && item.dockSize == 0)
                     {
                         item.Width += clientRectangle.Width - x;
                         break;
@@ -289,7 +289,7 @@ namespace DRARORO
                         item.Bounds = new Rectangle(clientRectangle.X + x, clientRectangle.Bottom - mBottomDockHeight, item.dockSize, mBottomDockHeight);
                         x += item.dockSize;
                     }
-                    if (clientRectangle.Width - x < minSize && item.dockSize == 0)
+                    if (item == children[(int)DockStyle.Bottom][children[(int)DockStyle.Bottom].Count - 1] && item.dockSize == 0)
                     {
                         item.Width += clientRectangle.Width - x;
                         break;
