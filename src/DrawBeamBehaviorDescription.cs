@@ -237,7 +237,7 @@ namespace DRARORO
                                 mBeamIntensity = float.Parse(node.InnerXml);
                                 return true;
                         case "mBeamTexture":
-                                mBeamTexture = (node.InnerXml);
+                                mBeamTexture = (node.InnerText);
                                 return true;
                         case "mBeamTextureCycleDistance":
                                 mBeamTextureCycleDistance = float.Parse(node.InnerXml);
