@@ -25,6 +25,10 @@ namespace DRARORO
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                mToolTip.Dispose();
+            }
             base.Dispose(disposing);
         }
 
