@@ -283,12 +283,10 @@ namespace DRARORO
 						{
 							if(time >= mQueuedCommands[i].Time)
 							{
-								commands.Add(mQueuedCommands[i]);
+								commands.Insert(0, mQueuedCommands[i]);
 								mQueuedCommands.RemoveAt(i);
 							}
 						}
-						// Picked from the end, so turned back into the order of issue.
-						commands.Reverse();
 					}
 				}
 
@@ -361,12 +359,15 @@ namespace DRARORO
 			expectedResp.Deadline = DateTime.Now.AddSeconds(timeoutInSeconds);
 
 			bool conn_found = false;
-			foreach(var connection in mConnections)
+			lock( mConnections )
 			{
-				if(connection.Connection.State == DRARORONetworkConnection.ConnectionState.Connected)
+				foreach(var connection in mConnections)
 				{
-					connection.ExpectedResponses.Add(expectedResp);
-					conn_found = true;
+					if(connection.Connection.State == DRARORONetworkConnection.ConnectionState.Connected)
+					{
+						connection.ExpectedResponses.Add(expectedResp);
+						conn_found = true;
+					}
 				}
 			}
 
@@ -444,7 +445,7 @@ namespace DRARORO
             {
                 try
                 {
-				    long fileTime = lastWriteTime.ToFileTime();
+				    long fileTime = (lastWriteTime == DateTime.MinValue) ? 0 : lastWriteTime.ToFileTime();
 			        SendCommand(engineConnection, "filelastwritetime " + Enquote(assetFileName) + " " + platformName, BitConverter.GetBytes((long)fileTime));
                 
                 }
@@ -992,9 +993,12 @@ namespace DRARORO
 		{
 			if(sendNow)
 			{
-				foreach(EngineConnection connection in mConnections)
+				lock( mConnections )
 				{
-					SendCommand(connection, commandName, commandData, numRetries);
+					foreach(EngineConnection connection in mConnections)
+					{
+						SendCommand(connection, commandName, commandData, numRetries);
+					}
 				}
 			}
 			else
