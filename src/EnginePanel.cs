@@ -140,7 +140,7 @@ namespace DRARORO
         }
       }
 
-      labelNoEngine.Visible = false;
+      UpdateLabel();
     }
 
     protected override void OnEnter(EventArgs e)
