@@ -155,7 +155,7 @@ namespace DRARORO {
                     }
                     return success;
                 case "mName":
-                    this.mName = node.InnerXml;
+                    this.mName = node.InnerText;
                     return true;
                 case "mScriptEvents":
                     this.mScriptEvents = new SerializableList<MissionScriptEvent>();
