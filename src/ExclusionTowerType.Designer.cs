@@ -130,7 +130,7 @@ namespace DRARORO {
                     }
                     return success;
                 case "mTowerTypeName":
-                    this.mTowerTypeName = node.InnerXml;
+                    this.mTowerTypeName = node.InnerText;
                     return true;
             }
             return base.SerializeMemberFromXml(context, node);
