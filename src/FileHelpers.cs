@@ -42,7 +42,7 @@ namespace DRARORO
 			}
 
 			string destDir = Path.GetDirectoryName( destFileName );
-			if ( !Directory.Exists( destDir ) )
+			if ( !string.IsNullOrEmpty( destDir ) && !Directory.Exists( destDir ) )
 			{
 				Directory.CreateDirectory( destDir );
 				Output.Add( mOutput, Output.MessageType.LogFile, "Created directory: " + destDir );
@@ -295,10 +295,17 @@ namespace DRARORO
 			{
 				FileStream fs = File.Open( fileName, FileMode.Open );
 				fs.Seek( 0, SeekOrigin.Begin );
-				byte b = (byte)fs.ReadByte();
-				fs.Seek( 0, SeekOrigin.Begin );
-				fs.WriteByte( b );
+				int b = fs.ReadByte();
+				if ( b >= 0 )
+				{
+					fs.Seek( 0, SeekOrigin.Begin );
+					fs.WriteByte( (byte)b );
+				}
 				fs.Close();
+				if ( b < 0 )
+				{
+					File.SetLastWriteTime( fileName, DateTime.Now );
+				}
 
 				return true;
 			}
