@@ -33,17 +33,19 @@ namespace DRARORO
 				fileFilter = mFileFilters;
 			}
 
-			OpenFileDialog dlg = new OpenFileDialog();
-			dlg.AddExtension = true;
-			
-			dlg.Filter = fileFilter;
-			if(dlg.ShowDialog() == DialogResult.OK)
+			using(OpenFileDialog dlg = new OpenFileDialog())
 			{
-				if(baseDirectory != null)
+				dlg.AddExtension = true;
+				
+				dlg.Filter = fileFilter;
+				if(dlg.ShowDialog() == DialogResult.OK)
 				{
-					return FileHelpers.RemoveRootPath(dlg.FileName, baseDirectory);
+					if(baseDirectory != null)
+					{
+						return FileHelpers.RemoveRootPath(dlg.FileName, baseDirectory);
+					}
+					return dlg.FileName;
 				}
-				return dlg.FileName;
 			}
 			return (value);
 		}
