@@ -582,10 +582,10 @@ namespace DRARORO
 					mDelayBetweenFormations = Single.Parse(node.InnerXml);
 					return true;
 				case "mFormationEntrySpawn":
-					mFormationEntrySpawn = (node.InnerXml);
+					mFormationEntrySpawn = (node.InnerText);
 					return true;
 				case "mFormationExitSpawn":
-					mFormationExitSpawn = (node.InnerXml);
+					mFormationExitSpawn = (node.InnerText);
 					return true;
 				case "mFormationQuantity":
 					mFormationQuantity = Int32.Parse(node.InnerXml);
@@ -594,7 +594,7 @@ namespace DRARORO
 					mFormationSpawnInterval = Single.Parse(node.InnerXml);
 					return true;
 				case "mFormationType":
-					mFormationType = (node.InnerXml);
+					mFormationType = (node.InnerText);
 					return true;
 				case "mMobHealthScaleTypeA":
 					mMobHealthScaleTypeA = Single.Parse(node.InnerXml);
@@ -609,16 +609,16 @@ namespace DRARORO
 					mMobHealthScaleTypeD = Single.Parse(node.InnerXml);
 					return true;
 				case "mSelectedMobTypeA":
-					mSelectedMobTypeA = (node.InnerXml);
+					mSelectedMobTypeA = (node.InnerText);
 					return true;
 				case "mSelectedMobTypeB":
-					mSelectedMobTypeB = (node.InnerXml);
+					mSelectedMobTypeB = (node.InnerText);
 					return true;
 				case "mSelectedMobTypeC":
-					mSelectedMobTypeC = (node.InnerXml);
+					mSelectedMobTypeC = (node.InnerText);
 					return true;
 				case "mSelectedMobTypeD":
-					mSelectedMobTypeD = (node.InnerXml);
+					mSelectedMobTypeD = (node.InnerText);
 					return true;
 				case "mSubMobCountsA":
 					mSubMobCountsA = new SerializableList<int>();
@@ -704,28 +704,28 @@ namespace DRARORO
 					mSubMobTypesA = new SerializableList<string>();
 					for(int i=0;i<node.ChildNodes.Count;i++)
 					{
-						mSubMobTypesA.Add((node.ChildNodes[i].InnerXml));
+						mSubMobTypesA.Add((node.ChildNodes[i].InnerText));
 					}
 					return true;
 				case "mSubMobTypesB":
 					mSubMobTypesB = new SerializableList<string>();
 					for(int i=0;i<node.ChildNodes.Count;i++)
 					{
-						mSubMobTypesB.Add((node.ChildNodes[i].InnerXml));
+						mSubMobTypesB.Add((node.ChildNodes[i].InnerText));
 					}
 					return true;
 				case "mSubMobTypesC":
 					mSubMobTypesC = new SerializableList<string>();
 					for(int i=0;i<node.ChildNodes.Count;i++)
 					{
-						mSubMobTypesC.Add((node.ChildNodes[i].InnerXml));
+						mSubMobTypesC.Add((node.ChildNodes[i].InnerText));
 					}
 					return true;
 				case "mSubMobTypesD":
 					mSubMobTypesD = new SerializableList<string>();
 					for(int i=0;i<node.ChildNodes.Count;i++)
 					{
-						mSubMobTypesD.Add((node.ChildNodes[i].InnerXml));
+						mSubMobTypesD.Add((node.ChildNodes[i].InnerText));
 					}
 					return true;
 
