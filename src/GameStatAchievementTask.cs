@@ -172,7 +172,7 @@ namespace DRARORO
                         mStatNames = new SerializableList<string>();
                         foreach (System.Xml.XmlNode childNode in node.ChildNodes)
                         {
-                            mStatNames.Add(childNode.InnerXml);
+                            mStatNames.Add(childNode.InnerText);
                         }
                         return (true);
                     }
