@@ -417,7 +417,9 @@ namespace DRARORO
             {
                 g.DrawString(x.ToString(mAxisFormatStringX), font, brush, (float)(lastscreenpoint + cXAxisTextOffset.X), (float)(Height - cGraphMinY + cXAxisTextOffset.Y));
             }
-
+            font.Dispose();
+            brush.Dispose();
+            linepen.Dispose();
         }
 
         /// <summary>
@@ -449,8 +451,9 @@ namespace DRARORO
             g.DrawLine(linepen, cGraphMinX, lastscreenpoint, cGraphMinX + (int)((mMaxValueX - mMinValueX) * mPixelsPerUnitX), lastscreenpoint);
             dispy = y * mDisplayMultiplierY;
             g.DrawString(dispy.ToString(mAxisFormatStringY), font, brush, (float)cYAxisTextOffset.X, (float)(lastscreenpoint + cYAxisTextOffset.Y));
-
-
+            font.Dispose();
+            brush.Dispose();
+            linepen.Dispose();
         }
 
         /// <summary>
@@ -473,6 +476,8 @@ namespace DRARORO
                     g.DrawEllipse(penPoint, p2.X - cPointRadius, p2.Y - cPointRadius, 2 * cPointRadius, 2 * cPointRadius);
                 }
             }
+            penPoint.Dispose();
+            penSelectedPoint.Dispose();
         }
 
         /// <summary>
@@ -505,6 +510,7 @@ namespace DRARORO
                     WorldToScreen(mPoints[finalpoint]), 
                     WorldToScreen(new PointF(mMaxValueX, mPoints[finalpoint].Y)));
             }
+            penLine.Dispose();
         }
 
         /// <summary>
@@ -522,6 +528,7 @@ namespace DRARORO
                     if (mPoints.Count > 1)
                     {
                         mPoints.RemoveAt(mSelectedIndex);
+                        PointsChanged = true;
                         mSelectedIndex = -1;
                         Invalidate();
                         if (ValueChanged != null)
@@ -678,8 +685,8 @@ namespace DRARORO
                             // entry.
                             mPoints.Sort(new Comparison<PointF>(ComparePointByX));
                             mSelectedIndex = mPoints.IndexOf(newPoint);
-                            UpdatePositionLabel();
                         }
+                        UpdatePositionLabel();
                         
                         Invalidate();
                         if (ValueChanged != null)
