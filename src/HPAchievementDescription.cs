@@ -194,16 +194,16 @@ namespace DRARORO
 						return retVal;
 					}
 				case "mAchievedIcon":
-					mAchievedIcon = node.InnerXml;
+					mAchievedIcon = node.InnerText;
 					return true;
 				case "mAchievementID":
-					mAchievementID = node.InnerXml;
+					mAchievementID = node.InnerText;
 					return true;
 				case "mDescriptionStringTableId":
-					mDescriptionStringTableId = node.InnerXml;
+					mDescriptionStringTableId = node.InnerText;
 					return true;
 				case "mNameStringTableId":
-					mNameStringTableId = node.InnerXml;
+					mNameStringTableId = node.InnerText;
 					return true;
 				case "mTaskDescriptions":
 					mTaskDescriptions = new SerializableList<HPAchievementTask>();
@@ -213,7 +213,7 @@ namespace DRARORO
 					}
 					return true;
 				case "mUnAchievedIcon":
-					mUnAchievedIcon = node.InnerXml;
+					mUnAchievedIcon = node.InnerText;
 					return true;
 				default:
 					return base.SerializeMemberFromXml(context, node);
