@@ -343,7 +343,7 @@ namespace DRARORO
 				}
 				case "mFileName":
 				{
-					mFileName = node.InnerXml;
+					mFileName = node.InnerText;
 					return true;
 				}
 				case "mLoop":
@@ -353,7 +353,7 @@ namespace DRARORO
 				}
 				case "mName":
 				{
-					mName = node.InnerXml;
+					mName = node.InnerText;
 					return true;
 				}
 				case "mProbability":
