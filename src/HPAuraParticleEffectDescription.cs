@@ -116,10 +116,10 @@ namespace DRARORO
                     mEventType = (HPAuraParticleEffectEvent)Enum.Parse(typeof(HPAuraParticleEffectEvent), node.InnerXml);
                     return true;
                 case "mParticleEffectAsset":
-                    mParticleEffectAsset = node.InnerXml;
+                    mParticleEffectAsset = node.InnerText;
                     return true;
                 case "mParticleNode":
-                    mParticleNode = node.InnerXml;
+                    mParticleNode = node.InnerText;
                     return true;
             }
             return base.SerializeMemberFromXml(context, node);
