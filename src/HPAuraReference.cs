@@ -177,7 +177,7 @@ namespace DRARORO
                     return ret;
                 case "mAura":
                     {
-                        mAura = node.InnerXml;
+                        mAura = node.InnerText;
                         return true;
                     }
                 case "mMaxStacks":
