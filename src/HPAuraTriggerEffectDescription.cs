@@ -116,13 +116,13 @@ namespace DRARORO
 
                 case "mAuraAsset":
                     {
-                        mAuraAsset = node.InnerXml;
+                        mAuraAsset = node.InnerText;
                         return true;
                     }
 
                 case "mEventAsset":
                     {
-                        mEventAsset = node.InnerXml;
+                        mEventAsset = node.InnerText;
                         return true;
                     }
 
