@@ -93,13 +93,13 @@ namespace DRARORO
 				return success;
 			}
 			case "mEngineSettingsFileName":
-				mEngineSettingsFileName = node.InnerXml;
+				mEngineSettingsFileName = node.InnerText;
 				return true;
 			case "mGameSettingsFileName":
-				mGameSettingsFileName = node.InnerXml;
+				mGameSettingsFileName = node.InnerText;
 				return true;
 			case "mNetworkSettingsFileName":
-				mNetworkSettingsFileName = node.InnerXml;
+				mNetworkSettingsFileName = node.InnerText;
 				return true;
 			default:
 				return base.SerializeMemberFromXml(context, node);
