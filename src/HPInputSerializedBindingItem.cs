@@ -215,12 +215,12 @@ namespace DRARORO
 				}
 				case "mGameFunctionName":
 				{
-					mGameFunctionName = node.InnerXml;
+					mGameFunctionName = node.InnerText;
 					return true;
 				}
 				case "mInputSourceName":
 				{
-					mInputSourceName = node.InnerXml;
+					mInputSourceName = node.InnerText;
 					return true;
 				}
 			}
