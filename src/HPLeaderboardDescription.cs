@@ -224,12 +224,12 @@ namespace DRARORO
 			}
 			if (name == "mFriendlyName")
 			{
-				this.mFriendlyName = node.InnerXml;
+				this.mFriendlyName = node.InnerText;
 				return true;
 			}
 			if (name == "mNameId")
 			{
-				this.mNameId = node.InnerXml;
+				this.mNameId = node.InnerText;
 				return true;
 			}
 			if (name == "mRepresentsActualLeaderboard")
