@@ -163,7 +163,7 @@ namespace DRARORO
                     }
                     return true;
                 case "mMaterialName":
-                    mMaterialName = node.InnerXml;
+                    mMaterialName = node.InnerText;
                     return true;
             };
             // Ok, not found, try the base class
