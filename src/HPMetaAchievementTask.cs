@@ -111,7 +111,7 @@ namespace DRARORO
 						}
 						return success;
 					}
-				case "mAchievementName": mAchievementName = node.InnerXml; return true;
+				case "mAchievementName": mAchievementName = node.InnerText; return true;
 			}
 			return base.SerializeMemberFromXml(context, node);
 		}
