@@ -1107,7 +1107,7 @@ namespace DRARORO
                         this.mMotionRand = ((HPParticleValue)(HPSerializable.SerializeObjectFromXml(context, node, "HPParticleValue")));
                         return true;
                     case "mName":
-                        this.mName = node.InnerXml;
+                        this.mName = node.InnerText;
                         return true;
                     case "mNumber":
                         this.mNumber = ((HPParticleValue)(HPSerializable.SerializeObjectFromXml(context, node, "HPParticleValue")));
