@@ -1409,7 +1409,7 @@ public HPParticleValue mLife
 					mMotionRandVariation = (HPParticleValue)HPSerializable.SerializeObjectFromXml( context, node, "HPParticleValue" );
 					return true;
 				case "mName":
-					mName = node.InnerXml;
+					mName = node.InnerText;
 					return true;
 				case "mNextKeyColor":
 					mNextKeyColor = bool.Parse( node.InnerXml );
@@ -1490,7 +1490,7 @@ public HPParticleValue mLife
 					mSpinVariation = (HPParticleValue)HPSerializable.SerializeObjectFromXml( context, node, "HPParticleValue" );
 					return true;
 				case "mTextureFileName":
-					mTextureFileName = node.InnerXml;
+					mTextureFileName = node.InnerText;
 					return true;
 				case "mTextureHeight":
 					mTextureHeight = float.Parse( node.InnerXml );
