@@ -136,7 +136,7 @@ namespace DRARORO
                     return instanceSuccess;
                 }
                 case "mModelFileName":
-                    this.mModelFileName = node.InnerXml;
+                    this.mModelFileName = node.InnerText;
                     return true;
                 case "mScale":
                     this.mScale = (HPVector3)HPSerializable.SerializeObjectFromXml(context, node, "HPVector3");
