@@ -60,7 +60,7 @@ namespace DRARORO
 
         public override string ToString()
         {
-            return mTopLeft.ToString() + "," + mBottomRight.ToString();
+            return mTopLeft + "," + mBottomRight;
         }
 
         #endregion
