@@ -158,7 +158,7 @@ namespace DRARORO
 						Success &= base.SerializeMemberFromXml(context, child);
 					}
 					break;
-				case "mAssetName": { this.mAssetName = node.InnerXml; return true; } // scalar
+				case "mAssetName": { this.mAssetName = node.InnerText; return true; } // scalar
 				case "mAssetSize": { this.mAssetSize = int.Parse(node.InnerXml); return true; } // scalar
 				case "mRemoteAssetHandle": { this.mRemoteAssetHandle = ulong.Parse(node.InnerXml); return true; } // scalar
 				default: { return base.SerializeMemberFromXml(context, node); }
