@@ -135,7 +135,7 @@ namespace DRARORO
 					}
 					return true;
 				case "mFileName":
-					mFileName = node.InnerXml;
+					mFileName = node.InnerText;
 					return true;
 				case "mUserID":
 					mUserID = UInt64.Parse( node.InnerXml );
