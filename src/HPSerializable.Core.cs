@@ -207,8 +207,6 @@ namespace DRARORO
 
 		private static bool SerializePrimitive(HPSerializationContext context, HPStream stream, bool save, ref object data, Type type)
 		{
-			if (type == typeof(long)) return stream.ReadWriteInt64(ref data, save, context.SwapBytes);
-			if (type == typeof(sbyte)) return stream.ReadWriteSByte(ref data, save);
 			if (data == null && type == typeof(string)) data = "";
 			return stream.ReadWrite(ref data, save, context.SwapBytes);
 		}

@@ -194,6 +194,10 @@ namespace DRARORO
 			{
 				return ReadWriteUInt64(ref data, write, swapBytes);	
 			}
+			if (data is long)
+			{
+				return ReadWriteInt64(ref data, write, swapBytes);
+			}
 			if (data is uint)
 			{
 				return ReadWriteUInt32(ref data, write, swapBytes);
@@ -225,6 +229,10 @@ namespace DRARORO
 			if (data is byte)
 			{
 				return ReadWriteByte(ref data, write);
+			}
+			if (data is sbyte)
+			{
+				return ReadWriteSByte(ref data, write);
 			}
 			
 			return false;
