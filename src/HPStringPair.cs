@@ -153,8 +153,8 @@ namespace DRARORO
 						Success &= base.SerializeMemberFromXml(context, child);
 					}
 					break;
-				case "mKey": { this.mKey = node.InnerXml; return true; } // scalar
-				case "mValue": { this.mValue = node.InnerXml; return true; } // scalar
+				case "mKey": { this.mKey = node.InnerText; return true; } // scalar
+				case "mValue": { this.mValue = node.InnerText; return true; } // scalar
 				default: { return base.SerializeMemberFromXml(context, node); }
 			}
 			return Success;
