@@ -180,10 +180,10 @@ namespace DRARORO
                         return result;
                     }
                 case "mFontKey":
-                    mFontKey = node.InnerXml;
+                    mFontKey = node.InnerText;
                     return true;
                 case "mFontName":
-                    mFontName = node.InnerXml;
+                    mFontName = node.InnerText;
                     return true;
                 case "mIsBold":
                     mIsBold = Boolean.Parse (node.InnerXml);
