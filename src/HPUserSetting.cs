@@ -128,13 +128,13 @@ namespace DRARORO
 					foreach( System.Xml.XmlNode childNode in node.ChildNodes ) baseOk &= base.SerializeMemberFromXml(context, childNode);
 					return baseOk;
 				case "mName":
-					mName = node.InnerXml;
+					mName = node.InnerText;
 					return true;
 				case "mValues":
 					mValues = new SerializableList<string>();
 					foreach(System.Xml.XmlNode childNode in node.ChildNodes)
 					{
-					     mValues.Add( childNode.InnerXml );
+					     mValues.Add( childNode.InnerText );
 					}
 					return true;
 			}
