@@ -106,18 +106,19 @@ namespace DRARORO
 			HPVector2Int<T> oldValue = new HPVector2Int<T>( value.X, value.Y );
 
 			long floatingTestValue;
-			if ( long.TryParse( textBoxX.Text, out floatingTestValue ) )
+			T convertedValue;
+			if ( long.TryParse( textBoxX.Text, out floatingTestValue ) && TryConvertValue( floatingTestValue, out convertedValue ) )
 			{
-				value.X = (T)Convert.ChangeType( floatingTestValue, typeof(T) );
+				value.X = convertedValue;
 			}
 			else
 			{
 				textBoxX.Text = value.X.ToString();
 			}
 
-			if ( long.TryParse( textBoxY.Text, out floatingTestValue ) )
+			if ( long.TryParse( textBoxY.Text, out floatingTestValue ) && TryConvertValue( floatingTestValue, out convertedValue ) )
 			{
-				value.Y = (T)Convert.ChangeType( floatingTestValue, typeof(T) );
+				value.Y = convertedValue;
 			}
 			else
 			{
@@ -128,6 +129,20 @@ namespace DRARORO
 			{
 				Value = value;
 				FireValueChangedEvent( oldValue, value );
+			}
+		}
+
+		private static bool TryConvertValue( long input, out T result )
+		{
+			try
+			{
+				result = (T)Convert.ChangeType( input, typeof(T) );
+				return true;
+			}
+			catch ( OverflowException )
+			{
+				result = default(T);
+				return false;
 			}
 		}
 
