@@ -147,21 +147,22 @@ namespace DRARORO
       HPVector3Int<T> oldV = new HPVector3Int<T>(v.X, v.Y, v.Z);
 
       Int64 ix, iy, iz;
+      T tx, ty, tz;
       // Text is parsed as Int64 and then converted to T, so "12" becomes 12L and then a T of 12.
       // Text that does not parse, such as "abc", is replaced by the component's current value.
-      if (Int64.TryParse(textBoxX.Text, out ix))
-        v.X=(T)Convert.ChangeType(ix, typeof(T));
+      if (Int64.TryParse(textBoxX.Text, out ix) && TryConvert(ix, out tx))
+        v.X = tx;
       else
         textBoxX.Text = v.X.ToString();
 
 
-      if (Int64.TryParse(textBoxY.Text, out iy))
-        v.Y = (T)Convert.ChangeType(iy, typeof(T));
+      if (Int64.TryParse(textBoxY.Text, out iy) && TryConvert(iy, out ty))
+        v.Y = ty;
       else
         textBoxY.Text = v.Y.ToString();
 
-      if (Int64.TryParse(textBoxZ.Text, out iz))
-        v.Z = (T)Convert.ChangeType(iz, typeof(T));
+      if (Int64.TryParse(textBoxZ.Text, out iz) && TryConvert(iz, out tz))
+        v.Z = tz;
       else
         textBoxZ.Text = v.Z.ToString();
 
@@ -172,6 +173,20 @@ namespace DRARORO
       {
         this.Value = v;
         FireValueChangedEvent(oldV, v);
+      }
+    }
+
+    private static bool TryConvert(Int64 i, out T result)
+    {
+      try
+      {
+        result = (T)Convert.ChangeType(i, typeof(T));
+        return true;
+      }
+      catch (OverflowException)
+      {
+        result = default(T);
+        return false;
       }
     }
 
