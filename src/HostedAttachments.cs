@@ -510,7 +510,7 @@ namespace DRARORO
 					return true;
 					
 				case "mFireProjectileTypeName":
-					mFireProjectileTypeName = node.InnerXml;
+					mFireProjectileTypeName = node.InnerText;
 					return true;
 					
 				case "mHighValueTargetReviewPeriod":
@@ -1046,7 +1046,7 @@ namespace DRARORO
 					return true;
 					
 				case "mBlockGroupName":
-					mBlockGroupName = node.InnerXml;
+					mBlockGroupName = node.InnerText;
 					return true;
 					
 				default:
