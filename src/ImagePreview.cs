@@ -122,10 +122,12 @@ namespace DRARORO
             set
             {
                 Image im = null;
+                System.IO.FileStream fst = null;
+                FIBITMAP bmp = new FIBITMAP();
                 try
                 {
-                    System.IO.FileStream fst = new System.IO.FileStream(value, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                    FIBITMAP bmp = FreeImageAPI.FreeImage.LoadFromStream(fst);
+                    fst = new System.IO.FileStream(value, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                    bmp = FreeImageAPI.FreeImage.LoadFromStream(fst);
                     if (!bmp.IsNull)
                     {
                         // Without the checkerboard the bitmap is converted to 24 bits, which drops
@@ -142,12 +144,15 @@ namespace DRARORO
                             im = FreeImage.GetBitmap(bmp);
                         }
                     }
-                    FreeImage.Unload(bmp);
-                    fst.Close();
                 }
                 catch (Exception ex)
                 {
                     im = null;
+                }
+                finally
+                {
+                    if (!bmp.IsNull) FreeImage.Unload(bmp);
+                    if (fst != null) fst.Close();
                 }
                 mImage = im;
                 UpdatePreviewImage();
@@ -162,6 +167,7 @@ namespace DRARORO
 
         private void UpdatePreviewImage()
         {
+            if (mPreviewImage != null) mPreviewImage.Dispose();
             if (mImage == null)
             {
                 mPreviewImage = null;
@@ -250,10 +256,15 @@ namespace DRARORO
                         e.Graphics.FillRectangle(brushes[idx], r);
                     }
                 }
+                brushes[0].Dispose();
+                brushes[1].Dispose();
             }
             else
             {
-                e.Graphics.DrawRectangle(new Pen(Color.White), 0, 0, w, h);
+                using (Pen pen = new Pen(Color.White))
+                {
+                    e.Graphics.DrawRectangle(pen, 0, 0, w, h);
+                }
             }
 
             if (mPreviewImage != null)
