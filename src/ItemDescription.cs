@@ -112,8 +112,14 @@ namespace DRARORO
 			FIBITMAP digitTens = GetOverlay( iconInputFolderFull, "num", remainder.ToString(), true );
 
 			// composite them in (which could be no-op)
-			Composite( baseImage, digitOnes );
-			Composite( baseImage, digitTens );
+			if( !digitOnes.IsNull )
+			{
+				Composite( baseImage, digitOnes );
+			}
+			if( !digitTens.IsNull )
+			{
+				Composite( baseImage, digitTens );
+			}
 
 			// be done with the digit overlays
 			FreeImage.Unload( digitOnes );
