@@ -97,9 +97,11 @@ namespace DRARORO
                             // The selected index maps straight into validTypes because typeNames
                             // was filled in the same sorted order.
                             genericType = validTypes[listSelection.selectedIndex];
+                            listSelection.Dispose();
                         }
                         else
                         {
+                            listSelection.Dispose();
                             return;
                         }
                     }
@@ -143,7 +145,7 @@ namespace DRARORO
             {
                 index = collection.Count - 1;
             }
-            if (index >= collection.Count)
+            if (index < 0 || index >= collection.Count)
             {
                 return;
             }
