@@ -192,19 +192,19 @@ namespace DRARORO
 					foreach( System.Xml.XmlNode childNode in node.ChildNodes ) baseOk &= base.SerializeMemberFromXml(context, childNode);
 					return baseOk;
 				case "mAfterIcon":
-					mAfterIcon = node.InnerXml;
+					mAfterIcon = node.InnerText;
 					return true;
 				case "mBeforeIcon":
-					mBeforeIcon = node.InnerXml;
+					mBeforeIcon = node.InnerText;
 					return true;
 				case "mCost":
 					mCost = float.Parse(node.InnerXml);
 					return true;
 				case "mEventName":
-					mEventName = node.InnerXml;
+					mEventName = node.InnerText;
 					return true;
 				case "mNameLocalized":
-					mNameLocalized = node.InnerXml;
+					mNameLocalized = node.InnerText;
 					return true;
 			}
 			return base.SerializeMemberFromXml(context, node);
