@@ -73,6 +73,8 @@ namespace DRARORO
 								strError = strError + " " + inner.Message;
 							}
 
+							Console.Error.WriteLine(strError);
+
 							bWriteBack = false;
 						}
 					}
