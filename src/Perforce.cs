@@ -116,8 +116,8 @@ namespace DRARORO
 						mCurrentChangeListDescription = description;
 					}
 				}
+				return mCurrentChangeList;
 			}
-			return mCurrentChangeList;
 		}
 
 		public bool HasValidClient()
@@ -271,7 +271,7 @@ namespace DRARORO
 					{
 						if(line.StartsWith("Root:"))
 						{
-							string[] fields = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+							string[] fields = line.Split(new char[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
 							if(fields.Length > 1)
 							{
 								string root = fields[1].Trim();
