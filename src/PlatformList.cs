@@ -135,7 +135,7 @@ namespace DRARORO
             dialog.ShowIPAddresses = Auditioning;
             if (Auditioning)
                 dialog.IPAddresses = IPAddresses;
-            Point p = PointToScreen(Location);
+            Point p = PointToScreen(Point.Empty);
             dialog.SetDesktopLocation(p.X, p.Y);
 
             // Modal; the dialog result is not checked, so the steps below run however the dialog
@@ -145,6 +145,7 @@ namespace DRARORO
             SelectedPlatforms = dialog.SelectedPlatforms;
             if (this.Auditioning)
                 this.IPAddresses = dialog.IPAddresses;
+            dialog.Dispose();
 
             UpdatePlatformList();
             if (ValueChanged != null)
@@ -177,7 +178,8 @@ namespace DRARORO
             {
                 // Trims the last separator, so "A, B, " becomes "A, B"; an empty selection leaves
                 // the box empty.
-                richTextBoxPlatforms.Text = richTextBoxPlatforms.Text.Substring(0, richTextBoxPlatforms.Text.Length - 2);
+                richTextBoxPlatforms.Select(richTextBoxPlatforms.TextLength - 2, 2);
+                richTextBoxPlatforms.SelectedText = "";
             }
         }
         #endregion
