@@ -211,10 +211,10 @@ namespace DRARORO
 					return success;
 
 				case "mBoneName":
-					mBoneName = node.InnerXml;
+					mBoneName = node.InnerText;
 					break;
 				case "mCueName":
-					mCueName = node.InnerXml;
+					mCueName = node.InnerText;
 					break;
 				case "mMaxDistance":
 					mMaxDistance = float.Parse(node.InnerXml);
