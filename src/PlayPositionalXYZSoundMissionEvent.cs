@@ -127,7 +127,7 @@ namespace DRARORO
 					}
                 // BEGIN PRIMITIVE_FROMXML
 				case "mCueName":
-					mCueName = node.InnerXml;
+					mCueName = node.InnerText;
 					return true;
 				case "mMaxDistance":
 					mMaxDistance = Single.Parse( node.InnerXml );
