@@ -227,8 +227,8 @@ namespace DRARORO
 				case "mEnableMissionSuffix": mEnableMissionSuffix = bool.Parse(node.InnerXml); return (true);
 				case "mEssential": mEssential = bool.Parse(node.InnerXml); return (true);
 				case "mHasSubtitle": mHasSubtitle = bool.Parse(node.InnerXml); return (true);
-				case "mTriggerEventAfterPlaySound": mTriggerEventAfterPlaySound = node.InnerXml; return (true);
-				case "mTriggerEventBeforePlaySound": mTriggerEventBeforePlaySound = node.InnerXml; return (true);
+				case "mTriggerEventAfterPlaySound": mTriggerEventAfterPlaySound = node.InnerText; return (true);
+				case "mTriggerEventBeforePlaySound": mTriggerEventBeforePlaySound = node.InnerText; return (true);
 			}
 			return (base.SerializeMemberFromXml(context, node));
 		}
