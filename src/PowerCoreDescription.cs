@@ -224,7 +224,7 @@ public class PowerCoreDescription : HPSerializable {
         }
         break;
       case "mDescriptionStringTableId":
-        mDescriptionStringTableId = node.InnerXml;
+        mDescriptionStringTableId = node.InnerText;
         return true;
       case "mEventMap":
         mEventMap = new SerializableList<HPStringPair>();
@@ -233,16 +233,16 @@ public class PowerCoreDescription : HPSerializable {
         }
         return true;
       case "mLongDescriptionStringTableId":
-        mLongDescriptionStringTableId = node.InnerXml;
+        mLongDescriptionStringTableId = node.InnerText;
         return true;
       case "mModelAssetName":
-        mModelAssetName = node.InnerXml;
+        mModelAssetName = node.InnerText;
         return true;
       case "mPathVerticalOffset":
         mPathVerticalOffset = float.Parse( node.InnerXml );
         return true;
       case "mPowerCoreName":
-        mPowerCoreName = node.InnerXml;
+        mPowerCoreName = node.InnerText;
         return true;
       case "mSpeed":
         mSpeed = float.Parse( node.InnerXml );
