@@ -167,7 +167,7 @@ namespace DRARORO
 
 				case "mName":
 				{
-					mName = node.InnerXml;
+					mName = node.InnerText;
 
 					return true;
 				}
