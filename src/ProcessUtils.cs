@@ -67,7 +67,8 @@ namespace DRARORO
             var stdError = new AsynchStreamReader();
             try
             {
-                Process proc = new Process();
+                using (Process proc = new Process())
+                {
                 proc.StartInfo.CreateNoWindow = true;
                 proc.StartInfo.UseShellExecute = false;
                 proc.StartInfo.RedirectStandardError = true;
@@ -97,9 +98,10 @@ namespace DRARORO
                 {
                     output = "";
                     errors = "Process " + executable + " took more than " + millisecondsToWait + " milliseconds. Process aborted. Contact a programmer.";
-                    return 0;
+                    return exitCode;
                 }
                 exitCode = proc.ExitCode;
+                }
             }
             catch (Exception ex)
             {
@@ -125,7 +127,8 @@ namespace DRARORO
             var stdError = new AsynchStreamReader();
             try
             {
-                Process proc = new Process();
+                using (Process proc = new Process())
+                {
                 proc.StartInfo.CreateNoWindow = true;
                 proc.StartInfo.UseShellExecute = false;
                 proc.StartInfo.RedirectStandardError = true;
@@ -139,23 +142,29 @@ namespace DRARORO
                 proc.OutputDataReceived += stdOutput.HandleDataReceivedEvent;
                 proc.ErrorDataReceived += stdError.HandleDataReceivedEvent;
                 proc.Start();
+                proc.BeginErrorReadLine();
+                proc.BeginOutputReadLine();
                 proc.StandardInput.AutoFlush = true;
                 proc.StandardInput.Write(input);
                 proc.StandardInput.Close();
-                proc.BeginErrorReadLine();
-                proc.BeginOutputReadLine();
 
                 if (timeoutInMS > 0)
                 {
                     success = proc.WaitForExit(timeoutInMS);
+                    if (success)
+                    {
+                        proc.WaitForExit();
+                    }
                 }
                 else
                 {
                     proc.WaitForExit();
                 }
+                }
             }
             catch (Exception ex)
             {
+                success = false;
                 Output.Add(mOutput, Output.MessageType.Error, ex.Message);
             }
             if (displayOutput && stdOutput.result.Length > 0)
