@@ -128,11 +128,11 @@ namespace DRARORO
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
                     sb.Append("Type: ");
-                    sb.Append(value.GetType());
+                    sb.Append(value == null ? typeof(object) : value.GetType());
                     sb.Append("\n");
 
                     sb.Append("Value: ");
-                    sb.Append(value.ToString());
+                    sb.Append(value);
 
                     return sb.ToString();
                 }
@@ -163,7 +163,8 @@ namespace DRARORO
             {
                 get
                 {
-                    return mList[mListIndex].GetType();
+                    object value = mList[mListIndex];
+                    return value == null ? typeof(object) : value.GetType();
                 }
             }
 
