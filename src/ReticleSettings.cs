@@ -478,25 +478,25 @@ namespace DRARORO
             else if (n == "mRotationSpeed2")
             { mRotationSpeed2 = float.Parse(node.InnerXml); return true; }
             else if (n == "mTextureFilenameBusy1")
-            { mTextureFilenameBusy1 = node.InnerXml; return true; }
+            { mTextureFilenameBusy1 = node.InnerText; return true; }
             else if (n == "mTextureFilenameBusy2")
-            { mTextureFilenameBusy2 = node.InnerXml; return true; }
+            { mTextureFilenameBusy2 = node.InnerText; return true; }
             else if (n == "mTextureFilenameInactive1")
-            { mTextureFilenameInactive1 = node.InnerXml; return true; }
+            { mTextureFilenameInactive1 = node.InnerText; return true; }
             else if (n == "mTextureFilenameInactive2")
-            { mTextureFilenameInactive2 = node.InnerXml; return true; }
+            { mTextureFilenameInactive2 = node.InnerText; return true; }
             else if (n == "mTextureFilenamePathBlock1")
-            { mTextureFilenamePathBlock1 = node.InnerXml; return true; }
+            { mTextureFilenamePathBlock1 = node.InnerText; return true; }
             else if (n == "mTextureFilenamePathBlock2")
-            { mTextureFilenamePathBlock2 = node.InnerXml; return true; }
+            { mTextureFilenamePathBlock2 = node.InnerText; return true; }
             else if (n == "mTextureFilenameUsableEmpty1")
-            { mTextureFilenameUsableEmpty1 = node.InnerXml; return true; }
+            { mTextureFilenameUsableEmpty1 = node.InnerText; return true; }
             else if (n == "mTextureFilenameUsableEmpty2")
-            { mTextureFilenameUsableEmpty2 = node.InnerXml; return true; }
+            { mTextureFilenameUsableEmpty2 = node.InnerText; return true; }
             else if (n == "mTextureFilenameUsableOccupied1")
-            { mTextureFilenameUsableOccupied1 = node.InnerXml; return true; }
+            { mTextureFilenameUsableOccupied1 = node.InnerText; return true; }
             else if (n == "mTextureFilenameUsableOccupied2")
-            { mTextureFilenameUsableOccupied2 = node.InnerXml; return true; }
+            { mTextureFilenameUsableOccupied2 = node.InnerText; return true; }
             else
                 return base.SerializeMemberFromXml(context, node);
             return success;
