@@ -130,7 +130,7 @@ case "mFilletDistance":
 mFilletDistance = float.Parse(node.InnerXml);
 return true;
 case "mRoadDescriptionName":
-mRoadDescriptionName = node.InnerXml;
+mRoadDescriptionName = node.InnerText;
 return true;
 }
 return base.SerializeMemberFromXml(context, node);
