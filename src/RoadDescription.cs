@@ -157,7 +157,7 @@ public class RoadDescription : HPSerializable {
         }
         break;
       case "mMaterialListName":
-        mMaterialListName = node.InnerXml;
+        mMaterialListName = node.InnerText;
         return true;
       case "mRoadSegments":
         mRoadSegments = new SerializableList<RoadSegment>();
