@@ -142,8 +142,8 @@ namespace DRARORO
             {
                 AddParentsToChild((IHasParent)item);
             }
-            ListContentsChanged();
             base.Add(item);
+            ListContentsChanged();
         }
 
         public new void AddRange(IEnumerable<T> collection)
@@ -155,14 +155,14 @@ namespace DRARORO
                     AddParentsToChild((IHasParent)item);
                 }
             }
-            ListContentsChanged();
             base.AddRange(collection);
+            ListContentsChanged();
         }
 
         public new void Clear()
         {
-            ListContentsChanged();
             base.Clear();
+            ListContentsChanged();
         }
 
         public new void Insert(int index, T item)
@@ -171,8 +171,8 @@ namespace DRARORO
             {
                 AddParentsToChild((IHasParent)item);
             }
-            ListContentsChanged();
             base.Insert(index, item);
+            ListContentsChanged();
         }
 
         public new void InsertRange(int index, IEnumerable<T> collection)
@@ -184,32 +184,34 @@ namespace DRARORO
                     AddParentsToChild((IHasParent)item);
                 }
             }
-            ListContentsChanged();
             base.InsertRange(index, collection);
+            ListContentsChanged();
         }
 
         public new bool Remove(T item)
         {
+            bool removed = base.Remove(item);
             ListContentsChanged();
-            return base.Remove(item);
+            return removed;
         }
 
         public new int RemoveAll(Predicate<T> match)
         {
+            int removed = base.RemoveAll(match);
             ListContentsChanged();
-            return base.RemoveAll(match);
+            return removed;
         }
 
         public new void RemoveAt(int index)
         {
-            ListContentsChanged();
             base.RemoveAt(index);
+            ListContentsChanged();
         }
 
         public new void RemoveRange(int index, int count)
         {
-            ListContentsChanged();
             base.RemoveRange(index, count);
+            ListContentsChanged();
         }
 
         // Default Constructor
