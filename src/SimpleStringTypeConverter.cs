@@ -32,7 +32,7 @@ namespace DRARORO
             Type destType)
         {
             // Only exact type T matches, so a value of a derived type shows as an empty string.
-            if (value.GetType() == typeof(T))
+            if (value != null && value.GetType() == typeof(T))
             {
                 T obj = (T)value;
                 return ObjectToString(obj);
