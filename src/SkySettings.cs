@@ -171,7 +171,7 @@ namespace DRARORO
           mSkyPlaneSize = float.Parse(node.InnerXml);
           return true;
         case "mSkyPlaneTextureFileName":
-          mSkyPlaneTextureFileName = node.InnerXml;
+          mSkyPlaneTextureFileName = node.InnerText;
           return true;
         case "mSkyPlaneVerticalOffset":
           mSkyPlaneVerticalOffset = float.Parse(node.InnerXml);
