@@ -164,7 +164,7 @@ namespace DRARORO
                     this.mIsExit = Boolean.Parse(node.InnerXml);
                     return true;
                 case "mName":
-                    this.mName = node.InnerXml;
+                    this.mName = node.InnerText;
                     return true;
                 case "mPlayerPermissions":
                     this.mPlayerPermissions = (HPPlayerId)Enum.Parse(typeof(HPPlayerId), node.InnerXml);
