@@ -116,7 +116,7 @@ public class SpawnFlyingMobsEvent : SpawnMobsEvent {
         }
         break;
       case "mSplineName":
-        mSplineName = node.InnerXml;
+        mSplineName = node.InnerText;
         return true;
       default:
         return base.SerializeMemberFromXml( context, node );
