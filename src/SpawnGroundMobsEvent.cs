@@ -155,12 +155,12 @@ namespace DRARORO
             }    
             case "mEntrySpawnName":
             {
-                mEntrySpawnName = node.InnerXml;
+                mEntrySpawnName = node.InnerText;
                 return true;
             }
             case "mExitSpawnName":
             {
-                mExitSpawnName = node.InnerXml;
+                mExitSpawnName = node.InnerText;
                 return true;
             }
             }
