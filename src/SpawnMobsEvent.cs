@@ -421,7 +421,7 @@ namespace DRARORO
 				this.mHealthScale = float.Parse(node.InnerXml);
 				return true;
 			case "mMobName":
-				this.mMobName = node.InnerXml;
+				this.mMobName = node.InnerText;
 				return true;
 			case "mRewardScale":
 				this.mRewardScale = float.Parse(node.InnerXml);
@@ -453,7 +453,7 @@ namespace DRARORO
 				this.mSubMobTypes = new SerializableList<string>();
 				foreach (XmlNode node5 in node.ChildNodes)
 				{
-					this.mSubMobTypes.Add(node5.InnerXml);
+					this.mSubMobTypes.Add(node5.InnerText);
 				}
 				return true;
 			case "mWaveBonus":
