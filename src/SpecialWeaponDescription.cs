@@ -634,7 +634,7 @@ namespace DRARORO
 
                 case "mAllowRetargetingWhileFiring": mAllowRetargetingWhileFiring = bool.Parse(node.InnerXml); return true;
                 case "mBeamIntensity": mBeamIntensity = float.Parse(node.InnerXml); return true;
-                case "mBeamTexture": mBeamTexture = node.InnerXml; return true;
+                case "mBeamTexture": mBeamTexture = node.InnerText; return true;
                 case "mBeamTextureCycleDistance": mBeamTextureCycleDistance = float.Parse(node.InnerXml); return true;
                 case "mBeamVerticalOffsetSpeedMultiplier": mBeamVerticalOffsetSpeedMultiplier = float.Parse(node.InnerXml); return true;
                 case "mBeamWidth": mBeamWidth = float.Parse(node.InnerXml); return true;
@@ -654,7 +654,7 @@ namespace DRARORO
                         mDefaultAuras.Add((HPAuraReference)HPSerializable.SerializeObjectFromXml(context, childNode));
                     }
                     return true;
-                case "mDescriptionStringTableId": mDescriptionStringTableId = node.InnerXml; return true;
+                case "mDescriptionStringTableId": mDescriptionStringTableId = node.InnerText; return true;
                 case "mEffectDistanceAboveTarget": mEffectDistanceAboveTarget = float.Parse(node.InnerXml); return true;
                 case "mEventMap":
                     mEventMap = new SerializableList<HPStringPair>();
@@ -667,21 +667,21 @@ namespace DRARORO
                 case "mFiringBeamTime": mFiringBeamTime = float.Parse(node.InnerXml); return true;
                 case "mFiringTime": mFiringTime = float.Parse(node.InnerXml); return true;
                 case "mHitEffectDelayTime": mHitEffectDelayTime = float.Parse(node.InnerXml); return true;
-                case "mHudIcon": mHudIcon = node.InnerXml; return true;
+                case "mHudIcon": mHudIcon = node.InnerText; return true;
                 case "mLaserDistanceAboveTarget": mLaserDistanceAboveTarget = float.Parse(node.InnerXml); return true;
-                case "mLongDescriptionStringTableId": mLongDescriptionStringTableId = node.InnerXml; return true;
-                case "mNameStringTableId": mNameStringTableId = node.InnerXml; return true;
+                case "mLongDescriptionStringTableId": mLongDescriptionStringTableId = node.InnerText; return true;
+                case "mNameStringTableId": mNameStringTableId = node.InnerText; return true;
                 case "mReticleHeight": mReticleHeight = float.Parse(node.InnerXml); return true;
                 case "mReticleRadius": mReticleRadius = float.Parse(node.InnerXml); return true;
                 case "mReticleTextures":
                     mReticleTextures = new SerializableList<string>();
                     foreach (XmlNode childNode in node.ChildNodes)
                     {
-                        mReticleTextures.Add(childNode.InnerXml);
+                        mReticleTextures.Add(childNode.InnerText);
                     }
                     return true;
-                case "mTypeName": mTypeName = node.InnerXml; return true;
-                case "mTypeStringTableId": mTypeStringTableId = node.InnerXml; return true;
+                case "mTypeName": mTypeName = node.InnerText; return true;
+                case "mTypeStringTableId": mTypeStringTableId = node.InnerText; return true;
             }
             return base.SerializeMemberFromXml(context, node);
         }
