@@ -139,7 +139,7 @@ namespace DRARORO
             success &= base.SerializeMemberFromXml(context, child);
           return success;
         case "mModelDescriptionFilename":
-          mModelDescriptionFilename = node.InnerXml;
+          mModelDescriptionFilename = node.InnerText;
           return true;
         case "mPlacementProbability":
           mPlacementProbability = float.Parse(node.InnerXml);
