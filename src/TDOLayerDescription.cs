@@ -245,7 +245,7 @@ namespace DRARORO
             }
             case "mMaskFileName":
             {
-                mMaskFileName = node.InnerXml;
+                mMaskFileName = node.InnerText;
                 return true;
             }
             case "mNormalTracking":
