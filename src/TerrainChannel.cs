@@ -159,16 +159,16 @@ namespace DRARORO
 				return success;
 			}
 			case "mDiffuseFilename":
-				mDiffuseFilename = node.InnerXml;
+				mDiffuseFilename = node.InnerText;
 				return true;
 			case "mDisplacementScale":
 				mDisplacementScale = float.Parse(node.InnerXml);
 				return true;
 			case "mMaskFileName":
-				mMaskFileName = node.InnerXml;
+				mMaskFileName = node.InnerText;
 				return true;
 			case "mNormalFilename":
-				mNormalFilename = node.InnerXml;
+				mNormalFilename = node.InnerText;
 				return true;
 			case "mTileSize":
 				mTileSize = float.Parse(node.InnerXml);
