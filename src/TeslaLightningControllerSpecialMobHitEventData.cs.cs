@@ -108,7 +108,7 @@ protected override bool SerializeMemberFromXml(HPSerializationContext context, X
         }
 		return result;
     case "mMobHitEventName":
-		mMobHitEventName = node.InnerXml;
+		mMobHitEventName = node.InnerText;
 		return true;
     case "mMobHitEventWeight":
  		mMobHitEventWeight = float.Parse(node.InnerXml);
