@@ -109,6 +109,8 @@ namespace DRARORO
 			max = 100.0f;
 			significantDigits = 0;
 			multiplier = 1;
+			sliderBar.Maximum = (int)(max * multiplier);
+			sliderBar.Minimum = (int)(min * multiplier);
 
 			ValidateAndUpdate();
 		}
