@@ -53,7 +53,7 @@ namespace DRARORO
 
 					if ( ValueChanged != null )
 					{
-						ValueChanged( this, null );
+						ValueChanged( this, changedArgs );
 					}
 				}
 			}
