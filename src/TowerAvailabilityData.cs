@@ -142,7 +142,7 @@ namespace DRARORO
                     }
                 case "mTowerTypeName":
                     {
-                        this.mTowerTypeName = node.InnerXml;
+                        this.mTowerTypeName = node.InnerText;
                         break;
                     }
                 default:
