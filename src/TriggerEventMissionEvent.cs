@@ -153,7 +153,7 @@ namespace DRARORO
 
 					return result;
 				case "mTriggerEventName":
-					this.mTriggerEventName = node.InnerXml;
+					this.mTriggerEventName = node.InnerText;
 					return true;
 				default:
 					return base.SerializeMemberFromXml(context, node);
