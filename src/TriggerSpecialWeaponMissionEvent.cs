@@ -185,7 +185,7 @@ namespace DRARORO
                     }
                 case "mTargetMobType":
                     {
-                        this.mTargetMobType = node.InnerXml;
+                        this.mTargetMobType = node.InnerText;
                         break;
                     }
                 case "mTriggerCooldown":
