@@ -490,9 +490,10 @@ namespace DRARORO
 			}
 
 			// Do the save
+			TextWriter tw = null;
 			try
 			{
-				TextWriter tw = new StreamWriter( fileName );
+				tw = new StreamWriter( fileName );
 				XmlWriterSettings set = new XmlWriterSettings();
 				set.ConformanceLevel = ConformanceLevel.Fragment;
 				set.OmitXmlDeclaration = true;
@@ -521,6 +522,10 @@ namespace DRARORO
 			{
 				Output.Add( mOutput, Output.MessageType.Error, "Failed to save the global tool tips to " + fileName );
 				Output.Add( mOutput, Output.MessageType.LogFile, "Exception in GlobalToolTips.Save(): " + e.ToString() );
+			}
+			finally
+			{
+				if( tw != null ) tw.Dispose();
 			}
 		}
 
@@ -620,9 +625,11 @@ namespace DRARORO
 				{
 					XmlDocument xd = new XmlDocument();
 					xd.XmlResolver = null;
-					System.IO.Stream fileStream = new System.IO.FileStream( fileName, FileMode.Open, FileAccess.Read );
-					xd.Load( fileStream );
-					fileStream.Close();
+					using( System.IO.Stream fileStream = new System.IO.FileStream( fileName, FileMode.Open, FileAccess.Read ) )
+					{
+						xd.Load( fileStream );
+						fileStream.Close();
+					}
 
 					// Load the xml into the dictionary
 					mToolTipDictionary.Clear();
@@ -763,6 +770,7 @@ namespace DRARORO
 						{
 							SetToolTip( control, box.InputText, false, true );
 						}
+						box.Dispose();
 					}
 				}
 			}
