@@ -134,6 +134,8 @@ namespace DRARORO
                 // through the property, so its setter also runs; a write to an index past the end
                 // is dropped.
                 mInSendUpdate = true;
+                try
+                {
                 if (mPropertyInfo != null && mOwningObject != null)
                 {
                     object ownerObject = mPropertyInfo.GetValue(mOwningObject, null);
@@ -149,7 +151,11 @@ namespace DRARORO
                     else
                         mPropertyInfo.SetValue(mOwningObject, value, null);
                 }
-                mInSendUpdate = false;
+                }
+                finally
+                {
+                    mInSendUpdate = false;
+                }
             }
         }
 
