@@ -243,6 +243,7 @@ namespace DRARORO
                 // container.
                 if (child.Parent != null)
                     child.Parent.Controls.Remove(child);
+                child.Dispose();
 
                 for (int i = index; i < mChildren.Count; i++)
                 {
@@ -285,6 +286,7 @@ namespace DRARORO
                 child.RemoveAllChildren();
                 if (child.Parent != null)
                     child.Parent.Controls.Remove(child);
+                child.Dispose();
             }
             mChildren.Clear();
         }
@@ -654,10 +656,13 @@ namespace DRARORO
             if (index >= 0)
                 child = ((IList)child)[index];
 
-            List<PropertyInfo> properties = GetSortedProperties(child.GetType());
+            if (child != null)
+            {
+                List<PropertyInfo> properties = GetSortedProperties(child.GetType());
 
-            foreach (PropertyInfo pi in properties)
-                editor.CreateEditorForProperty(child, pi, -1, changeCallback);
+                foreach (PropertyInfo pi in properties)
+                    editor.CreateEditorForProperty(child, pi, -1, changeCallback);
+            }
 
             return editor;
         }
@@ -767,7 +772,7 @@ namespace DRARORO
                 if (collection != null)
                 {
                     object value = collection[index];
-                    return value.GetType();
+                    return value != null ? value.GetType() : null;
                 }
             }
 
