@@ -164,7 +164,7 @@ namespace DRARORO
                     mInsertParagraphAfter = bool.Parse(node.InnerXml);
                     return true;
                 case "mStringIdDesc":
-                    mStringIdDesc = node.InnerXml;
+                    mStringIdDesc = node.InnerText;
                     return true;
             }
 return base.SerializeMemberFromXml(context, node);
