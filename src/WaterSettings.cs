@@ -163,19 +163,19 @@ namespace DRARORO
 
 
                 case "mDiffuseTextureFileName":
-                    mDiffuseTextureFileName = node.InnerXml;
+                    mDiffuseTextureFileName = node.InnerText;
                     return true;
 
                 case "mNormalTextureFileName":
-                    mNormalTextureFileName = node.InnerXml;
+                    mNormalTextureFileName = node.InnerText;
                     return true;
 
                 case "mShaderFileName":
-                    mShaderFileName = node.InnerXml;
+                    mShaderFileName = node.InnerText;
                     return true;
 
                 case "mSkyBoxTextureFileName":
-                    mSkyBoxTextureFileName = node.InnerXml;
+                    mSkyBoxTextureFileName = node.InnerText;
                     return true;
 
             }
