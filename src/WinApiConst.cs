@@ -85,7 +85,7 @@ namespace DRARORO
         }
 
         [DllImport("User32.dll",
-        CallingConvention = CallingConvention.Cdecl)]
+        CallingConvention = CallingConvention.StdCall)]
         public static extern int SendMessage(IntPtr hwnd, int msg,
             IntPtr wParam, IntPtr lParam);
     }
