@@ -130,7 +130,7 @@ namespace DRARORO
                     mInterval = Single.Parse(node.InnerXml);
                     return true;
                 case "mSplineName":
-                    mSplineName = node.InnerXml;
+                    mSplineName = node.InnerText;
                     return true;
                default: break;
             }
