@@ -191,7 +191,7 @@ namespace DRARORO
 				}
 				case "mTowerTypeName":
 				{
-					mTowerTypeName = node.InnerXml;
+					mTowerTypeName = node.InnerText;
 					return true;
 				}
 			}

@@ -239,7 +239,7 @@ namespace DRARORO
 					mFeatherContrast = float.Parse(node.InnerXml);
 					return true;
 				case "mHeightfieldName":
-					mHeightfieldName = node.InnerXml;
+					mHeightfieldName = node.InnerText;
 					return true;
 				case "mHeightScale":
 					mHeightScale = float.Parse(node.InnerXml);

@@ -276,19 +276,19 @@ namespace DRARORO
 				}
 				case "mAuraBoneAttachment":
 				{
-					mAuraBoneAttachment = node.InnerXml;
+					mAuraBoneAttachment = node.InnerText;
 					retVal = true;
 					break;
 				}
 				case "mBlockEditorThumbnail":
 				{
-					mBlockEditorThumbnail = node.InnerXml;
+					mBlockEditorThumbnail = node.InnerText;
 					retVal = true;
 					break;
 				}
 				case "mBlockMidAssetName":
 				{
-					mBlockMidAssetName = node.InnerXml;
+					mBlockMidAssetName = node.InnerText;
 					retVal = true;
 					break;
 				}
@@ -332,13 +332,13 @@ namespace DRARORO
 				}
 				case "mNameLocalized":
 				{
-					mNameLocalized = node.InnerXml;
+					mNameLocalized = node.InnerText;
 					retVal = true;
 					break;
 				}
 				case "mOnLoadAnimationBucketName":
 				{
-					mOnLoadAnimationBucketName = node.InnerXml;
+					mOnLoadAnimationBucketName = node.InnerText;
 					retVal = true;
 					break;
 				}

@@ -384,7 +384,7 @@ namespace DRARORO
 					mBoneNames = new SerializableList<string>();
 					foreach (XmlNode n in node.ChildNodes)
 					{
-						mBoneNames.Add(n.InnerXml);
+						mBoneNames.Add(n.InnerText);
 					}
 
 					return true;
@@ -412,7 +412,7 @@ namespace DRARORO
 
 				case "mMaterial":
 				{
-					mMaterial = node.InnerXml;
+					mMaterial = node.InnerText;
 
 					return true;
 				}
@@ -422,7 +422,7 @@ namespace DRARORO
 					mMaterialNames = new SerializableList<string>();
 					foreach (XmlNode n in node.ChildNodes)
 					{
-						mMaterialNames.Add(n.InnerXml);
+						mMaterialNames.Add(n.InnerText);
 					}
 
 					return true;

@@ -71,7 +71,7 @@ namespace DRARORO
 				return success;
 			}
 			case "mBlockTransformEventName":
-				mBlockTransformEventName = node.InnerXml;
+				mBlockTransformEventName = node.InnerText;
 				return true;
 			default:
 				return base.SerializeMemberFromXml(context, node);

@@ -187,7 +187,7 @@ namespace DRARORO
 				}
 				case "mBlockAssetName":
 				{
-					mBlockAssetName = node.InnerXml;
+					mBlockAssetName = node.InnerText;
 					return true;
 				}
 				case "mBoostAuras":
@@ -206,12 +206,12 @@ namespace DRARORO
 				}
 				case "mDescriptionStringTableId":
 				{
-					mDescriptionStringTableId = node.InnerXml;
+					mDescriptionStringTableId = node.InnerText;
 					return true;
 				}
 				case "mEncyclopediaImage":
 				{
-					mEncyclopediaImage = node.InnerXml;
+					mEncyclopediaImage = node.InnerText;
 					return true;
 				}
 				case "mEventMap":
@@ -225,12 +225,12 @@ namespace DRARORO
 				}
 				case "mLongDescriptionStringTableId":
 				{
-					mLongDescriptionStringTableId = node.InnerXml;
+					mLongDescriptionStringTableId = node.InnerText;
 					return true;
 				}
 				case "mNameStringTableId":
 				{
-					mNameStringTableId = node.InnerXml;
+					mNameStringTableId = node.InnerText;
 					return true;
 				}
 				case "mSortValue":
@@ -240,22 +240,22 @@ namespace DRARORO
 				}
 				case "mTowerTypeName":
 				{
-					mTowerTypeName = node.InnerXml;
+					mTowerTypeName = node.InnerText;
 					return true;
 				}
 				case "mTypeStringTableId":
 				{
-					mTypeStringTableId = node.InnerXml;
+					mTypeStringTableId = node.InnerText;
 					return true;
 				}
 				case "mUIIcon":
 				{
-					mUIIcon = node.InnerXml;
+					mUIIcon = node.InnerText;
 					return true;
 				}
 				case "mUITypeIcon":
 				{
-					mUITypeIcon = node.InnerXml;
+					mUITypeIcon = node.InnerText;
 					return true;
 				}
 

@@ -121,25 +121,25 @@ namespace DRARORO
                 
                 case "mId":
                 {
-                    mId = node.InnerXml;
+                    mId = node.InnerText;
                     return true;
                 }
                 
                 case "mSpecialWeapon":
                 {
-                    mSpecialWeapon = node.InnerXml;
+                    mSpecialWeapon = node.InnerText;
                     return true;
                 }
                 
                 case "mStringIdDesc":
                 {
-                    mStringIdDesc = node.InnerXml;
+                    mStringIdDesc = node.InnerText;
                     return true;
                 }
                 
                 case "mStringIdName":
                 {
-                    mStringIdName = node.InnerXml;
+                    mStringIdName = node.InnerText;
                     return true;
                 }
             default:

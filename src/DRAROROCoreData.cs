@@ -244,7 +244,7 @@ namespace DRARORO
         case "mTintIsAdditive":
 					mTintIsAdditive = bool.Parse(node.InnerXml); return true;
         case "mTintName":
-          mTintName = node.InnerXml; return true;
+          mTintName = node.InnerText; return true;
         default:
           return base.SerializeMemberFromXml(context, node);
       }

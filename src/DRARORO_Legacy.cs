@@ -248,7 +248,7 @@ namespace DRARORO
                     mCommanderAssets = new SerializableList<string>();
                     foreach (System.Xml.XmlNode itemNode in node.ChildNodes)
                     {
-                        mCommanderAssets.Add(itemNode.InnerXml);
+                        mCommanderAssets.Add(itemNode.InnerText);
                     }
                     return true;
                 case "mCommanderRestriction":
@@ -258,13 +258,13 @@ namespace DRARORO
                     mFlags = (LoadoutFlags)System.Enum.Parse(typeof(LoadoutFlags), node.InnerXml);
                     return true;
                 case "mId":
-                    mId = node.InnerXml;
+                    mId = node.InnerText;
                     return true;
                 case "mItemAssets":
                     mItemAssets = new SerializableList<string>();
                     foreach (System.Xml.XmlNode itemNode in node.ChildNodes)
                     {
-                        mItemAssets.Add(itemNode.InnerXml);
+                        mItemAssets.Add(itemNode.InnerText);
                     }
                     return true;
                 case "mItemRestriction":
@@ -274,10 +274,10 @@ namespace DRARORO
                     mSortOrder = int.Parse(node.InnerXml);
                     return true;
                 case "mStringIdDesc":
-                    mStringIdDesc = node.InnerXml;
+                    mStringIdDesc = node.InnerText;
                     return true;
                 case "mStringIdName":
-                    mStringIdName = node.InnerXml;
+                    mStringIdName = node.InnerText;
                     return true;
             }
             return base.SerializeMemberFromXml(context, node);
@@ -543,7 +543,7 @@ namespace DRARORO
                     }
                     return true;
                 case "mDescriptionStringTableId":
-                    mDescriptionStringTableId = node.InnerXml;
+                    mDescriptionStringTableId = node.InnerText;
                     return true;
                 case "mId":
                     mId = uint.Parse(node.InnerXml);
@@ -764,7 +764,7 @@ namespace DRARORO
                     mImageList = new SerializableList<string>();
                     foreach (System.Xml.XmlNode itemNode in node.ChildNodes)
                     {
-                        mImageList.Add(itemNode.InnerXml);
+                        mImageList.Add(itemNode.InnerText);
                     }
                     return true;
                 case "mSceneList":

@@ -126,7 +126,7 @@ namespace DRARORO
 
                 case "mCurveName":
                     {
-                        mCurveName = node.InnerXml;
+                        mCurveName = node.InnerText;
                         return true;
                     }
 

@@ -374,15 +374,15 @@ namespace DRARORO {
 				mDGFighterSpawnAtSpawnPoint = bool.Parse(node.InnerXml);
 				return true;
 			case "mDGFighterTeleportArriveEffect":
-				mDGFighterTeleportArriveEffect = node.InnerXml;
+				mDGFighterTeleportArriveEffect = node.InnerText;
 				return true;
 			case "mDGFighterTeleportDepartEffect":
-				mDGFighterTeleportDepartEffect = node.InnerXml;
+				mDGFighterTeleportDepartEffect = node.InnerText;
 				return true;
 			case "mEventsFileNames":
 				mEventsFileNames = new SerializableList<System.String>();
 				foreach (XmlNode childNode in node.ChildNodes) {
-					mEventsFileNames.Add(childNode.InnerXml);
+					mEventsFileNames.Add(childNode.InnerText);
 				}
 				return true;
 			case "mGameCameraSettings":

@@ -283,7 +283,7 @@ namespace DRARORO
 					this.mAmbientOcclusionSettings = (HPAmbientOcclusionSettings)HPSerializable.SerializeObjectFromXml(context, node, "HPAmbientOcclusionSettings");
 					return true;
 				case "mBiomeDescriptionName":
-					this.mBiomeDescriptionName = node.InnerXml;
+					this.mBiomeDescriptionName = node.InnerText;
 					return true;
 				case "mBloomSettings":
 					this.mBloomSettings = (HPBloomSettings)HPSerializable.SerializeObjectFromXml(context, node, "HPBloomSettings");
@@ -298,13 +298,13 @@ namespace DRARORO
 					this.mFogSettings = (ZALRIDORBufferFogSettings)HPSerializable.SerializeObjectFromXml(context, node, "ZALRIDORBufferFogSettings");
 					return true;
 				case "mLUTTexture":
-					this.mLUTTexture = node.InnerXml;
+					this.mLUTTexture = node.InnerText;
 					return true;
 				case "mMapDuplicatePoint":
 					this.mMapDuplicatePoint = (HPVector2)HPSerializable.SerializeObjectFromXml(context, node, "HPVector2");
 					return true;
 				case "mReflectionMapTexture":
-					this.mReflectionMapTexture = node.InnerXml;
+					this.mReflectionMapTexture = node.InnerText;
 					return true;
 				case "mSkyboxOrientation":
 					this.mSkyboxOrientation = (HPVector3)HPSerializable.SerializeObjectFromXml(context, node, "HPVector3");
@@ -313,7 +313,7 @@ namespace DRARORO
 					this.mSkyboxRotationIncrements = (HPVector3)HPSerializable.SerializeObjectFromXml(context, node, "HPVector3");
 					return true;
 				case "mSkyboxTexture":
-					this.mSkyboxTexture = node.InnerXml;
+					this.mSkyboxTexture = node.InnerText;
 					return true;
 				case "mTerrainOffset":
 					this.mTerrainOffset = (HPVector3)HPSerializable.SerializeObjectFromXml(context, node, "HPVector3");

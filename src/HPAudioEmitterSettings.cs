@@ -119,7 +119,7 @@ namespace DRARORO
 					return retVal;
 
             	case "mCueName":
-					mCueName = node.InnerXml;
+					mCueName = node.InnerText;
 					return true;
 
                 case "mMaxDist":

@@ -289,7 +289,7 @@ namespace DRARORO
 					return true;
 
 				case "mDescriptionLocalized":
-					mDescriptionLocalized = node.InnerXml;
+					mDescriptionLocalized = node.InnerText;
 					return true;
 
 				case "mFlags":
@@ -297,7 +297,7 @@ namespace DRARORO
 					return true;
 
 				case "mIcon":
-					mIcon = node.InnerXml;
+					mIcon = node.InnerText;
 					return true;
 
 				case "mMaxStackSize":
@@ -305,7 +305,7 @@ namespace DRARORO
 					return true;
 
 				case "mNameLocalized":
-					mNameLocalized = node.InnerXml;
+					mNameLocalized = node.InnerText;
 					return true;
 
 				case "mOnAuraDecay":

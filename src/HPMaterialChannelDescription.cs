@@ -194,7 +194,7 @@ namespace DRARORO
                 // Enum.Parse throws ArgumentException for a name HPMaterialChannel lacks, so an
                 // unknown channel string reaches the caller as an exception, not as false.
                 case "mChannel": { mChannel = (HPMaterialChannel)Enum.Parse(typeof(HPMaterialChannel), (string)node.InnerXml); return true; }
-                case "mTextureName": { mTextureName = (string)node.InnerXml; return true; }
+                case "mTextureName": { mTextureName = (string)node.InnerText; return true; }
             }
             return base.SerializeMemberFromXml(context, node);
         }

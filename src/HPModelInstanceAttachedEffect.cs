@@ -128,12 +128,12 @@ namespace DRARORO
 				}
 				case "mBoneName":
 				{
-					this.mBoneName = node.InnerXml;
+					this.mBoneName = node.InnerText;
 					return true;
 				}
 				case "mParticleEffectName":
 				{
-					this.mParticleEffectName = node.InnerXml;
+					this.mParticleEffectName = node.InnerText;
 					return true;
 				}
 				case "mUseStartTime":

@@ -250,7 +250,7 @@ namespace DRARORO
 			}
 			if (name == "mBoneName")
 			{
-				this.mBoneName = node.InnerXml;
+				this.mBoneName = node.InnerText;
 				return true;
 			}
 			if (name == "mColor")

@@ -273,7 +273,7 @@ public class HPModelInstanceDescription : HPSerializable
 				mAnimationSettingsFileNames = new SerializableList<string>();
 				foreach (XmlNode childNode in node.ChildNodes)
 				{
-					mAnimationSettingsFileNames.Add(childNode.InnerXml); //[6]
+					mAnimationSettingsFileNames.Add(childNode.InnerText); //[6]
 				}
 				return true;
 			}
@@ -312,7 +312,7 @@ public class HPModelInstanceDescription : HPSerializable
 			}
 			case "mEffectFileName":
 			{
-				mEffectFileName = node.InnerXml; //mEffectFileName[12]
+				mEffectFileName = node.InnerText; //mEffectFileName[12]
 				return true;
 			}
 			case "mFadeOutDistance":

@@ -95,7 +95,7 @@ namespace DRARORO
                     }
                     return (wPass);
                 case "mName":
-                    mName = node.InnerXml;
+                    mName = node.InnerText;
                     return (true);
                 default:
                     break;

@@ -165,7 +165,7 @@ namespace DRARORO
                     mMinSpawnDelay = Single.Parse(node.InnerXml);
                     return (true);
                 case "mParticleEffectName":
-                    mParticleEffectName = node.InnerXml;
+                    mParticleEffectName = node.InnerText;
                     return (true);
                 case "mRadiusVisible":
                     mRadiusVisible = Boolean.Parse(node.InnerXml);

@@ -213,7 +213,7 @@ namespace DRARORO
 				}
 				if (name == "mAssetName")
 				{
-					this.mAssetName = node.InnerXml;
+					this.mAssetName = node.InnerText;
 					return true;
 				}
 				if (name == "mFontMappings")

@@ -491,19 +491,19 @@ namespace DRARORO
 					}
 					return true;
 				case "mBuffBonusFeature":
-					mBuffBonusFeature = node.InnerXml;
+					mBuffBonusFeature = node.InnerText;
 					return true;
 				case "mCoreAffectingFeature":
-					mCoreAffectingFeature = node.InnerXml;
+					mCoreAffectingFeature = node.InnerText;
 					return true;
 				case "mDescriptionStringTableId":
-					mDescriptionStringTableId = node.InnerXml;
+					mDescriptionStringTableId = node.InnerText;
 					return true;
 				case "mEffectTintName":
-					mEffectTintName = node.InnerXml;
+					mEffectTintName = node.InnerText;
 					return true;
 				case "mIconPath":
-					mIconPath = node.InnerXml;
+					mIconPath = node.InnerText;
 					return true;
 				case "mId":
 					mId = UInt32.Parse(node.InnerXml);
@@ -522,7 +522,7 @@ namespace DRARORO
 					}
 					return true;
 				case "mLongDescriptionStringTableId":
-					mLongDescriptionStringTableId = node.InnerXml;
+					mLongDescriptionStringTableId = node.InnerText;
 					return true;
 				case "mMobAuras":
 					mMobAuras = new SerializableList<HPAuraReference>();
@@ -532,7 +532,7 @@ namespace DRARORO
 					}
 					return true;
 				case "mNameLocalized":
-					mNameLocalized = node.InnerXml;
+					mNameLocalized = node.InnerText;
 					return true;
 				case "mPowerCoreAuras":
 					mPowerCoreAuras = new SerializableList<HPAuraReference>();
@@ -545,7 +545,7 @@ namespace DRARORO
 					mPrivate = Boolean.Parse(node.InnerXml);
 					return true;
 				case "mProjectileTypeFeature":
-					mProjectileTypeFeature = node.InnerXml;
+					mProjectileTypeFeature = node.InnerText;
 					return true;
 				case "mRemoveTargetTypeFlags":
 					mRemoveTargetTypeFlags = (DRARORO.TowerTargetType)Enum.Parse(typeof(DRARORO.TowerTargetType), node.InnerXml);
@@ -557,7 +557,7 @@ namespace DRARORO
 					mTargetingMode = (TowerTargetingMode)Enum.Parse(typeof(TowerTargetingMode), node.InnerXml);
 					return true;
 				case "mTargetPriorityFeature":
-					mTargetPriorityFeature = node.InnerXml;
+					mTargetPriorityFeature = node.InnerText;
 					return true;
 				case "mTowerAuras":
 					mTowerAuras = new SerializableList<HPAuraReference>();
@@ -567,10 +567,10 @@ namespace DRARORO
 					}
 					return true;
 				case "mTowerTypeName":
-					mTowerTypeName = node.InnerXml;
+					mTowerTypeName = node.InnerText;
 					return true;
 				case "mVersusBonusFeature":
-					mVersusBonusFeature = node.InnerXml;
+					mVersusBonusFeature = node.InnerText;
 					return true;
 				case "mWeaponAuras":
 					mWeaponAuras = new SerializableList<HPAuraReference>();

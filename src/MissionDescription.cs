@@ -1226,18 +1226,18 @@ namespace DRARORO
 
                 case "mAllowedCommandersAssets":
                     // A new list replaces the old one, so existing entries are dropped rather than
-                    // merged. Each child's InnerXml becomes one entry, whatever the child element
+                    // merged. Each child's InnerText becomes one entry, whatever the child element
                     // is named.
                     this.mAllowedCommandersAssets = new SerializableList<string>();
                     foreach (XmlNode childNode in node.ChildNodes)
                     {
-                        this.mAllowedCommandersAssets.Add(childNode.InnerXml);
+                        this.mAllowedCommandersAssets.Add(childNode.InnerText);
                     }
 
                     return true;
 
                 case "mAmbientSoundName":
-                    this.mAmbientSoundName = node.InnerXml;
+                    this.mAmbientSoundName = node.InnerText;
                     return true;
 
                 case "mBronzePowerCoreThreshold":
@@ -1255,7 +1255,7 @@ namespace DRARORO
                     return true;
 
                 case "mChapterId":
-                    this.mChapterId = node.InnerXml;
+                    this.mChapterId = node.InnerText;
                     return true;
 
                 case "mCursorAura":
@@ -1271,7 +1271,7 @@ namespace DRARORO
                     return true;
 
                 case "mDescStringTableId":
-                    this.mDescStringTableId = node.InnerXml;
+                    this.mDescStringTableId = node.InnerText;
                     return true;
 
                 case "mDisabled":
@@ -1286,7 +1286,7 @@ namespace DRARORO
                     this.mEventsFileNames = new SerializableList<string>();
                     foreach (XmlNode childNode in node.ChildNodes)
                     {
-                        this.mEventsFileNames.Add(childNode.InnerXml);
+                        this.mEventsFileNames.Add(childNode.InnerText);
                     }
 
                     return true;
@@ -1300,14 +1300,14 @@ namespace DRARORO
                     return true;
 
                 case "mIncidentalAudioSuffix":
-                    this.mIncidentalAudioSuffix = node.InnerXml;
+                    this.mIncidentalAudioSuffix = node.InnerText;
                     return true;
 
                 case "mItemAssets":
                     this.mItemAssets = new SerializableList<string>();
                     foreach (XmlNode childNode in node.ChildNodes)
                     {
-                        this.mItemAssets.Add(childNode.InnerXml);
+                        this.mItemAssets.Add(childNode.InnerText);
                     }
 
                     return true;
@@ -1317,15 +1317,15 @@ namespace DRARORO
                     return true;
 
                 case "mJournalStringTableId":
-                    this.mJournalStringTableId = node.InnerXml;
+                    this.mJournalStringTableId = node.InnerText;
                     return true;
 
                 case "mMapFileName":
-                    this.mMapFileName = node.InnerXml;
+                    this.mMapFileName = node.InnerText;
                     return true;
 
                 case "mMasterKeyFileName":
-                    this.mMasterKeyFileName = node.InnerXml;
+                    this.mMasterKeyFileName = node.InnerText;
                     return true;
 
                 case "mMaxTowerUpgradeAllowed":
@@ -1347,7 +1347,7 @@ namespace DRARORO
                     this.mModeLoadoutAssets = new SerializableList<string>();
                     foreach (XmlNode childNode in node.ChildNodes)
                     {
-                        this.mModeLoadoutAssets.Add(childNode.InnerXml);
+                        this.mModeLoadoutAssets.Add(childNode.InnerText);
                     }
 
                     return true;
@@ -1359,19 +1359,19 @@ namespace DRARORO
                     return true;
 
                 case "mName":
-                    this.mName = node.InnerXml;
+                    this.mName = node.InnerText;
                     return true;
 
                 case "mNameStringTableId":
-                    this.mNameStringTableId = node.InnerXml;
+                    this.mNameStringTableId = node.InnerText;
                     return true;
 
                 case "mScoreSettingsAsset":
-                    this.mScoreSettingsAsset = node.InnerXml;
+                    this.mScoreSettingsAsset = node.InnerText;
                     return true;
 
                 case "mScriptFileName":
-                    this.mScriptFileName = node.InnerXml;
+                    this.mScriptFileName = node.InnerText;
                     return true;
 
                 case "mSilverPowerCoreThreshold":
@@ -1395,7 +1395,7 @@ namespace DRARORO
                     return true;
 
                 case "mThumbnail":
-                    this.mThumbnail = node.InnerXml;
+                    this.mThumbnail = node.InnerText;
                     return true;
 
                 case "mTowerLimit":

@@ -906,22 +906,22 @@ namespace DRARORO
 				this.mAbility = (MobAbility)System.Enum.Parse(typeof(MobAbility), node.InnerXml);
 				return true;
 			case "mAnimate_Appear":
-				this.mAnimate_Appear = node.InnerXml;
+				this.mAnimate_Appear = node.InnerText;
 				return true;
 			case "mAnimate_Die":
-				this.mAnimate_Die = node.InnerXml;
+				this.mAnimate_Die = node.InnerText;
 				return true;
 			case "mAnimate_Idle":
-				this.mAnimate_Idle = node.InnerXml;
+				this.mAnimate_Idle = node.InnerText;
 				return true;
 			case "mAnimate_Run":
-				this.mAnimate_Run = node.InnerXml;
+				this.mAnimate_Run = node.InnerText;
 				return true;
 			case "mAnimate_Walk":
-				this.mAnimate_Walk = node.InnerXml;
+				this.mAnimate_Walk = node.InnerText;
 				return true;
 			case "mAuraBoneAttachment":
-				this.mAuraBoneAttachment = node.InnerXml;
+				this.mAuraBoneAttachment = node.InnerText;
 				return true;
 			case "mBehaviorDescriptions":
 				this.mBehaviorDescriptions = new SerializableList<BehaviorDescription>();
@@ -947,13 +947,13 @@ namespace DRARORO
 				}
 				return true;
 			case "mDescriptionStringTableId":
-				this.mDescriptionStringTableId = node.InnerXml;
+				this.mDescriptionStringTableId = node.InnerText;
 				return true;
 			case "mDifficultyFudgeFactor":
 				this.mDifficultyFudgeFactor = float.Parse(node.InnerXml);
 				return true;
 			case "mEncyclopediaImageName":
-				this.mEncyclopediaImageName = node.InnerXml;
+				this.mEncyclopediaImageName = node.InnerText;
 				return true;
 			case "mEventMap":
 				this.mEventMap = new SerializableList<HPStringPair>();
@@ -978,25 +978,25 @@ namespace DRARORO
 				this.mIsImmobile = bool.Parse(node.InnerXml);
 				return true;
 			case "mLongDescriptionStringTableId":
-				this.mLongDescriptionStringTableId = node.InnerXml;
+				this.mLongDescriptionStringTableId = node.InnerText;
 				return true;
 			case "mMobInfoIconAssetName":
-				this.mMobInfoIconAssetName = node.InnerXml;
+				this.mMobInfoIconAssetName = node.InnerText;
 				return true;
 			case "mMobName":
-				this.mMobName = node.InnerXml;
+				this.mMobName = node.InnerText;
 				return true;
 			case "mMobSpawnParticleEffect":
-				this.mMobSpawnParticleEffect = node.InnerXml;
+				this.mMobSpawnParticleEffect = node.InnerText;
 				return true;
 			case "mMobSpawnParticleEffectHeightOffset":
 				this.mMobSpawnParticleEffectHeightOffset = float.Parse(node.InnerXml);
 				return true;
 			case "mModelAssetName":
-				this.mModelAssetName = node.InnerXml;
+				this.mModelAssetName = node.InnerText;
 				return true;
 			case "mNameStringTableId":
-				this.mNameStringTableId = node.InnerXml;
+				this.mNameStringTableId = node.InnerText;
 				return true;
 			case "mOnDeathAuras":
 				this.mOnDeathAuras = new SerializableList<HPAuraReference>();
@@ -1006,7 +1006,7 @@ namespace DRARORO
 				}
 				return true;
 			case "mReconIconAssetName":
-				this.mReconIconAssetName = node.InnerXml;
+				this.mReconIconAssetName = node.InnerText;
 				return true;
 			case "mReward":
 				this.mReward = float.Parse(node.InnerXml);
@@ -1024,7 +1024,7 @@ namespace DRARORO
 				this.mStrength = (MobStrength)System.Enum.Parse(typeof(MobStrength), node.InnerXml);
 				return true;
 			case "mTriggerEventOnSubSpawn":
-				this.mTriggerEventOnSubSpawn = node.InnerXml;
+				this.mTriggerEventOnSubSpawn = node.InnerText;
 				return true;
 			default:
 				return base.SerializeMemberFromXml(context, node);

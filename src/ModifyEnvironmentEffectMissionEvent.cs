@@ -140,7 +140,7 @@ namespace DRARORO
                     }
                 case "mName":
                     {
-                        this.mName = node.InnerXml;
+                        this.mName = node.InnerText;
                         break;
                     }
                 default:

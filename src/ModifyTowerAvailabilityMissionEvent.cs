@@ -124,7 +124,7 @@ namespace DRARORO
                     return true;
 
                 case "mTowerTypeName":
-                    mTowerTypeName = node.InnerXml;
+                    mTowerTypeName = node.InnerText;
                     return true;
 
 

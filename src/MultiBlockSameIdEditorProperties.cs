@@ -113,7 +113,7 @@ namespace DRARORO
                     return success;
 
                 case "mMaterial":
-                    mMaterial = node.InnerXml;
+                    mMaterial = node.InnerText;
                     return true;
 
                 case "mMaterialNames":
@@ -121,7 +121,7 @@ namespace DRARORO
                     foreach (System.Xml.XmlNode subNode in node.ChildNodes)
                     {
 
-                        mMaterialNames.Add(subNode.InnerXml);
+                        mMaterialNames.Add(subNode.InnerText);
                     }
                     return true;
 

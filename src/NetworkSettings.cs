@@ -114,7 +114,7 @@ namespace DRARORO
 
 				case "mNetworkHostProvider":
 				{
-					mNetworkHostProvider = node.InnerXml;
+					mNetworkHostProvider = node.InnerText;
 
 					return true;
 				}

@@ -222,7 +222,7 @@ namespace DRARORO
 						success &= base.SerializeMemberFromXml(context, childNode);
 					return (success);
 				case "mChanceToPlay": mChanceToPlay = float.Parse(node.InnerXml); return (true);
-				case "mCueName": mCueName = node.InnerXml; return (true);
+				case "mCueName": mCueName = node.InnerText; return (true);
 				case "mDelay": mDelay = float.Parse(node.InnerXml); return (true);
 				case "mEnableMissionSuffix": mEnableMissionSuffix = bool.Parse(node.InnerXml); return (true);
 				case "mEssential": mEssential = bool.Parse(node.InnerXml); return (true);

@@ -1098,143 +1098,143 @@ namespace DRARORO
                     return true;
 
                 case "mGameplayActivateMobInfo":
-                    mGameplayActivateMobInfo = node.InnerXml;
+                    mGameplayActivateMobInfo = node.InnerText;
                     return true;
 
                 case "mGameplayActivateMobInfoGamepad":
-                    mGameplayActivateMobInfoGamepad = node.InnerXml;
+                    mGameplayActivateMobInfoGamepad = node.InnerText;
                     return true;
 
                 case "mGameplayBeginTypingChatMsg":
-                    mGameplayBeginTypingChatMsg = node.InnerXml;
+                    mGameplayBeginTypingChatMsg = node.InnerText;
                     return true;
 
                 case "mGameplayCameraPanBackwardPrimary":
-                    mGameplayCameraPanBackwardPrimary = node.InnerXml;
+                    mGameplayCameraPanBackwardPrimary = node.InnerText;
                     return true;
 
                 case "mGameplayCameraPanBackwardSecondary":
-                    mGameplayCameraPanBackwardSecondary = node.InnerXml;
+                    mGameplayCameraPanBackwardSecondary = node.InnerText;
                     return true;
 
                 case "mGameplayCameraPanForwardPrimary":
-                    mGameplayCameraPanForwardPrimary = node.InnerXml;
+                    mGameplayCameraPanForwardPrimary = node.InnerText;
                     return true;
 
                 case "mGameplayCameraPanForwardSecondary":
-                    mGameplayCameraPanForwardSecondary = node.InnerXml;
+                    mGameplayCameraPanForwardSecondary = node.InnerText;
                     return true;
 
                 case "mGameplayCameraPanLeftPrimary":
-                    mGameplayCameraPanLeftPrimary = node.InnerXml;
+                    mGameplayCameraPanLeftPrimary = node.InnerText;
                     return true;
 
                 case "mGameplayCameraPanLeftSecondary":
-                    mGameplayCameraPanLeftSecondary = node.InnerXml;
+                    mGameplayCameraPanLeftSecondary = node.InnerText;
                     return true;
 
                 case "mGameplayCameraPanRightPrimary":
-                    mGameplayCameraPanRightPrimary = node.InnerXml;
+                    mGameplayCameraPanRightPrimary = node.InnerText;
                     return true;
 
                 case "mGameplayCameraPanRightSecondary":
-                    mGameplayCameraPanRightSecondary = node.InnerXml;
+                    mGameplayCameraPanRightSecondary = node.InnerText;
                     return true;
 
                 case "mGameplayCameraRotateLeft":
-                    mGameplayCameraRotateLeft = node.InnerXml;
+                    mGameplayCameraRotateLeft = node.InnerText;
                     return true;
 
                 case "mGameplayCameraRotateRight":
-                    mGameplayCameraRotateRight = node.InnerXml;
+                    mGameplayCameraRotateRight = node.InnerText;
                     return true;
 
                 case "mGameplayCameraViewOpponent":
-                    mGameplayCameraViewOpponent = node.InnerXml;
+                    mGameplayCameraViewOpponent = node.InnerText;
                     return true;
 
                 case "mGameplayCameraZoomIn":
-                    mGameplayCameraZoomIn = node.InnerXml;
+                    mGameplayCameraZoomIn = node.InnerText;
                     return true;
 
                 case "mGameplayCameraZoomOut":
-                    mGameplayCameraZoomOut = node.InnerXml;
+                    mGameplayCameraZoomOut = node.InnerText;
                     return true;
 
                 case "mGameplayChangeGraph":
-                    mGameplayChangeGraph = node.InnerXml;
+                    mGameplayChangeGraph = node.InnerText;
                     return true;
 
                 case "mGameplayChangeGraphGamepad":
-                    mGameplayChangeGraphGamepad = node.InnerXml;
+                    mGameplayChangeGraphGamepad = node.InnerText;
                     return true;
 
                 case "mGameplayChangePIPSize":
-                    mGameplayChangePIPSize = node.InnerXml;
+                    mGameplayChangePIPSize = node.InnerText;
                     return true;
 
                 case "mGameplayCheckpointBack":
-                    mGameplayCheckpointBack = node.InnerXml;
+                    mGameplayCheckpointBack = node.InnerText;
                     return true;
 
                 case "mGameplayCheckpointBackGamepad":
-                    mGameplayCheckpointBackGamepad = node.InnerXml;
+                    mGameplayCheckpointBackGamepad = node.InnerText;
                     return true;
 
                 case "mGameplayFireSpecialWeapon":
-                    mGameplayFireSpecialWeapon = node.InnerXml;
+                    mGameplayFireSpecialWeapon = node.InnerText;
                     return true;
 
                 case "mGameplayFireSpecialWeaponGamepad":
-                    mGameplayFireSpecialWeaponGamepad = node.InnerXml;
+                    mGameplayFireSpecialWeaponGamepad = node.InnerText;
                     return true;
 
                 case "mGameplayToggleGameSpeed":
-                    mGameplayToggleGameSpeed = node.InnerXml;
+                    mGameplayToggleGameSpeed = node.InnerText;
                     return true;
 
                 case "mGameplayToggleGameSpeedGamepad":
-                    mGameplayToggleGameSpeedGamepad = node.InnerXml;
+                    mGameplayToggleGameSpeedGamepad = node.InnerText;
                     return true;
 
                 case "mGameplayToggleHeatmapVisibility":
-                    mGameplayToggleHeatmapVisibility = node.InnerXml;
+                    mGameplayToggleHeatmapVisibility = node.InnerText;
                     return true;
 
                 case "mGameplayToggleHeatmapVisibilityGamepad":
-                    mGameplayToggleHeatmapVisibilityGamepad = node.InnerXml;
+                    mGameplayToggleHeatmapVisibilityGamepad = node.InnerText;
                     return true;
 
                 case "mGameplayToggleMobHealthBars":
-                    mGameplayToggleMobHealthBars = node.InnerXml;
+                    mGameplayToggleMobHealthBars = node.InnerText;
                     return true;
 
                 case "mGameplayToggleMobHealthBarsGamepad":
-                    mGameplayToggleMobHealthBarsGamepad = node.InnerXml;
+                    mGameplayToggleMobHealthBarsGamepad = node.InnerText;
                     return true;
 
                 case "mGameplayTogglePathVisibility":
-                    mGameplayTogglePathVisibility = node.InnerXml;
+                    mGameplayTogglePathVisibility = node.InnerText;
                     return true;
 
                 case "mGameplayTogglePathVisibilityGamepad":
-                    mGameplayTogglePathVisibilityGamepad = node.InnerXml;
+                    mGameplayTogglePathVisibilityGamepad = node.InnerText;
                     return true;
 
                 case "mGameplayTogglePIP":
-                    mGameplayTogglePIP = node.InnerXml;
+                    mGameplayTogglePIP = node.InnerText;
                     return true;
 
                 case "mGameplayTowerMenuGamepad":
-                    mGameplayTowerMenuGamepad = node.InnerXml;
+                    mGameplayTowerMenuGamepad = node.InnerText;
                     return true;
 
                 case "mGameplayTowerMenuPrimary":
-                    mGameplayTowerMenuPrimary = node.InnerXml;
+                    mGameplayTowerMenuPrimary = node.InnerText;
                     return true;
 
                 case "mGameplayTowerMenuSecondary":
-                    mGameplayTowerMenuSecondary = node.InnerXml;
+                    mGameplayTowerMenuSecondary = node.InnerText;
                     return true;
 
                 case "mMasterVolume":

@@ -28,7 +28,7 @@ namespace DRARORO
                     }
                     case "mAuraBoneAttachment":
                     {
-                        mAuraBoneAttachment = node.InnerXml;
+                        mAuraBoneAttachment = node.InnerText;
                         return true;
                     }
                     case "mDamageBonusPer100m":
@@ -123,12 +123,12 @@ namespace DRARORO
                     }
                     case "mMobTargetNodeName":
                     {
-                        mMobTargetNodeName = node.InnerXml;
+                        mMobTargetNodeName = node.InnerText;
                         return true;
                     }
                     case "mModelAssetName":
                     {
-                        mModelAssetName = node.InnerXml;
+                        mModelAssetName = node.InnerText;
                         return true;
                     }
                     case "mPositionTargetZOffset":
@@ -148,7 +148,7 @@ namespace DRARORO
                     }
                     case "mPreImpactStreamerParticleName":
                     {
-                        mPreImpactStreamerParticleName = node.InnerXml;
+                        mPreImpactStreamerParticleName = node.InnerText;
                         return true;
                     }
                     case "mPreImpactStreamerParticleSeparationDistance":
@@ -163,7 +163,7 @@ namespace DRARORO
                     }
                     case "mProjectileTypeName":
                     {
-                        mProjectileTypeName = node.InnerXml;
+                        mProjectileTypeName = node.InnerText;
                         return true;
                     }
                     case "mShowModel":
@@ -173,7 +173,7 @@ namespace DRARORO
                     }
                     case "mStreamerImpactParticleName":
                     {
-                        mStreamerImpactParticleName = node.InnerXml;
+                        mStreamerImpactParticleName = node.InnerText;
                         return true;
                     }
                     case "mTargetDetonationRange":

@@ -129,7 +129,7 @@ protected override bool SerializeMemberFromXml(HPSerializationContext context, X
 		mBonusPerMob = Int32.Parse(node.InnerXml);
 		return true;
     case "mMobHitParticleEffect":
-		mMobHitParticleEffect = node.InnerXml;
+		mMobHitParticleEffect = node.InnerText;
 		return true;
     case "mResourceAmount":
 		mResourceAmount = Int32.Parse(node.InnerXml);

@@ -96,7 +96,7 @@ namespace DRARORO
 					}
 
 					return moreWork;
-				case "mMissionId": mMissionId = node.InnerXml; return true;
+				case "mMissionId": mMissionId = node.InnerText; return true;
 			}
 
 			return base.SerializeMemberFromXml( context, node );

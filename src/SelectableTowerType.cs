@@ -105,7 +105,7 @@ namespace DRARORO
 					}
                 // BEGIN PRIMITIVE_FROMXML
 				case "mTowerTypeName":
-					mTowerTypeName = node.InnerXml;
+					mTowerTypeName = node.InnerText;
 					return true;
                 // END PRIMITIVE_FROMXML
             }

@@ -126,9 +126,9 @@ namespace DRARORO
 
 					return moreWork;
 				case "mAttachToBone": mAttachToBone = bool.Parse( node.InnerXml ); return true;
-				case "mBoneName": mBoneName = node.InnerXml; return true;
+				case "mBoneName": mBoneName = node.InnerText; return true;
 				case "mHeading": mHeading = (HPVector3)SerializeObjectFromXml( context, node, "HPVector3" ); return true;
-				case "mParticleName": mParticleName = node.InnerXml; return true;
+				case "mParticleName": mParticleName = node.InnerText; return true;
 			}
 
 			return base.SerializeMemberFromXml( context, node );

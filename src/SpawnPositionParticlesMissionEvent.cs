@@ -140,7 +140,7 @@ namespace DRARORO
 					mHeading = (HPVector3)SerializeObjectFromXml( context, node, "HPVector3" );
 					return true;
 				case "mParticleName":
-					mParticleName = node.InnerXml;
+					mParticleName = node.InnerText;
 					return true;
 				case "mPosition":
 					mPosition = (HPVector3)SerializeObjectFromXml( context, node, "HPVector3" );

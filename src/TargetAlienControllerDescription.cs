@@ -219,7 +219,7 @@ namespace DRARORO
             }
             case "mTargetReticleTexture":
             {
-                mTargetReticleTexture = node.InnerXml;
+                mTargetReticleTexture = node.InnerText;
                 return true;
             }
             }

@@ -122,7 +122,7 @@ namespace DRARORO
 					foreach (XmlNode childNode in node.ChildNodes)
 						success &= base.SerializeMemberFromXml(context, childNode);
 					return (success);
-				case "mTeleportParticleEffect": mTeleportParticleEffect = node.InnerXml; return (true);
+				case "mTeleportParticleEffect": mTeleportParticleEffect = node.InnerText; return (true);
 			}
 			return (base.SerializeMemberFromXml(context, node));
 		}

@@ -1306,25 +1306,25 @@ namespace DRARORO
 					}
 					break;
 				case "mAnimate_Deploy":
-					this.mAnimate_Deploy = node.InnerXml;
+					this.mAnimate_Deploy = node.InnerText;
 					return true;
 				case "mAnimate_FireWeapon":
-					this.mAnimate_FireWeapon = node.InnerXml;
+					this.mAnimate_FireWeapon = node.InnerText;
 					return true;
 				case "mAnimate_Idle":
-					this.mAnimate_Idle = node.InnerXml;
+					this.mAnimate_Idle = node.InnerText;
 					return true;
 				case "mAnimate_ReloadWeapon":
-					this.mAnimate_ReloadWeapon = node.InnerXml;
+					this.mAnimate_ReloadWeapon = node.InnerText;
 					return true;
 				case "mAnimate_ReloadWeaponPeriod":
 					this.mAnimate_ReloadWeaponPeriod = uint.Parse( node.InnerXml );
 					return true;
 				case "mAnimate_Retract":
-					this.mAnimate_Retract = node.InnerXml;
+					this.mAnimate_Retract = node.InnerText;
 					return true;
 				case "mAuraBoneAttachment":
-					this.mAuraBoneAttachment = node.InnerXml;
+					this.mAuraBoneAttachment = node.InnerText;
 					return true;
 				case "mAutoDetectionRange":
 					this.mAutoDetectionRange = float.Parse( node.InnerXml );
@@ -1333,7 +1333,7 @@ namespace DRARORO
 					this.mBeamIntensity = float.Parse( node.InnerXml );
 					return true;
 				case "mBeamTexture":
-					this.mBeamTexture = node.InnerXml;
+					this.mBeamTexture = node.InnerText;
 					return true;
 				case "mBeamTextureCycleDistance":
 					this.mBeamTextureCycleDistance = float.Parse( node.InnerXml );
@@ -1360,10 +1360,10 @@ namespace DRARORO
 						}
 					} return true;
 				case "mDescriptionStringTableId":
-					this.mDescriptionStringTableId = node.InnerXml;
+					this.mDescriptionStringTableId = node.InnerText;
 					return true;
 				case "mEncyclopediaImage":
-					this.mEncyclopediaImage = node.InnerXml;
+					this.mEncyclopediaImage = node.InnerText;
 					return true;
 				case "mEventMap": {
 						this.mEventMap = new SerializableList<HPStringPair>();
@@ -1380,7 +1380,7 @@ namespace DRARORO
 				case "mFirePointNodeNameArray": {
 						this.mFirePointNodeNameArray = new SerializableList<string>();
 						foreach ( XmlNode subnode in node.ChildNodes ) {
-							this.mFirePointNodeNameArray.Add( subnode.InnerXml );
+							this.mFirePointNodeNameArray.Add( subnode.InnerText );
 						}
 					} return true;
 				case "mFiringBeamType":
@@ -1399,22 +1399,22 @@ namespace DRARORO
 					this.mInternalBeamHeight = float.Parse( node.InnerXml );
 					return true;
 				case "mLongDescriptionStringTableId":
-					this.mLongDescriptionStringTableId = node.InnerXml;
+					this.mLongDescriptionStringTableId = node.InnerText;
 					return true;
 				case "mMobDeathAnimOverrideName":
-					this.mMobDeathAnimOverrideName = node.InnerXml;
+					this.mMobDeathAnimOverrideName = node.InnerText;
 					return true;
 				case "mMobTargetNodeName":
-					this.mMobTargetNodeName = node.InnerXml;
+					this.mMobTargetNodeName = node.InnerText;
 					return true;
 				case "mModelAssetName":
-					this.mModelAssetName = node.InnerXml;
+					this.mModelAssetName = node.InnerText;
 					return true;
 				case "mNameStringTableId":
-					this.mNameStringTableId = node.InnerXml;
+					this.mNameStringTableId = node.InnerText;
 					return true;
 				case "mPitchAimNodeName":
-					this.mPitchAimNodeName = node.InnerXml;
+					this.mPitchAimNodeName = node.InnerText;
 					return true;
 				case "mPitchDownLimit":
 					this.mPitchDownLimit = float.Parse( node.InnerXml );
@@ -1426,7 +1426,7 @@ namespace DRARORO
 					this.mPitchUpLimit = float.Parse( node.InnerXml );
 					return true;
 				case "mShieldImpactEffect":
-					this.mShieldImpactEffect = node.InnerXml;
+					this.mShieldImpactEffect = node.InnerText;
 					return true;
 				case "mSortValue":
 					this.mSortValue = ushort.Parse( node.InnerXml );
@@ -1435,7 +1435,7 @@ namespace DRARORO
 					this.mTowerLeadAngle = float.Parse( node.InnerXml );
 					return true;
 				case "mTowerTypeName":
-					this.mTowerTypeName = node.InnerXml;
+					this.mTowerTypeName = node.InnerText;
 					return true;
 				case "mTracerMaxDelayBetweenTracers":
 					this.mTracerMaxDelayBetweenTracers = float.Parse( node.InnerXml );
@@ -1453,22 +1453,22 @@ namespace DRARORO
 					this.mTracerSpeed = float.Parse( node.InnerXml );
 					return true;
 				case "mTypeStringTableId":
-					this.mTypeStringTableId = node.InnerXml;
+					this.mTypeStringTableId = node.InnerText;
 					return true;
 				case "mUIIcon":
-					this.mUIIcon = node.InnerXml;
+					this.mUIIcon = node.InnerText;
 					return true;
 				case "mUISummaryIcon":
-					this.mUISummaryIcon = node.InnerXml;
+					this.mUISummaryIcon = node.InnerText;
 					return true;
 				case "mUITypeIcon":
-					this.mUITypeIcon = node.InnerXml;
+					this.mUITypeIcon = node.InnerText;
 					return true;
 				case "mUpgrade":
 					this.mUpgrade = ushort.Parse( node.InnerXml );
 					return true;
 				case "mYawAimNodeName":
-					this.mYawAimNodeName = node.InnerXml;
+					this.mYawAimNodeName = node.InnerText;
 					return true;
 				case "mYawRatePerSecond":
 					this.mYawRatePerSecond = float.Parse( node.InnerXml );

@@ -122,7 +122,7 @@ namespace DRARORO
 					mMobAuraDisplayOrder = new SerializableList<String>();
 					foreach( System.Xml.XmlNode childNode in node.ChildNodes )
 					{
-						mMobAuraDisplayOrder.Add( childNode.InnerXml );
+						mMobAuraDisplayOrder.Add( childNode.InnerText );
 					}
 					return true;
 				}
@@ -131,7 +131,7 @@ namespace DRARORO
 					mTowerAuraDisplayOrder = new SerializableList<String>();
 					foreach( System.Xml.XmlNode childNode in node.ChildNodes )
 					{
-						mTowerAuraDisplayOrder.Add( childNode.InnerXml );
+						mTowerAuraDisplayOrder.Add( childNode.InnerText );
 					}
 					return true;
 				}

@@ -206,12 +206,12 @@ namespace DRARORO
 				}
 				if (name == "mStringIdName")
 				{
-					this.mStringIdName = node.InnerXml;
+					this.mStringIdName = node.InnerText;
 					return true;
 				}
 				if (name == "mVideoAsset")
 				{
-					this.mVideoAsset = node.InnerXml;
+					this.mVideoAsset = node.InnerText;
 					return true;
 				}
 			}

@@ -259,7 +259,7 @@ namespace DRARORO
                     mHideAfterDelay = Single.Parse(node.InnerXml);
                     return true;
                 case "mName":
-                    mName = node.InnerXml;
+                    mName = node.InnerText;
                     return true;
                default: break;
             }
@@ -386,7 +386,7 @@ namespace DRARORO
                     }
                     return result;
                 case "mModelFileName":
-                    mModelFileName = node.InnerXml;
+                    mModelFileName = node.InnerText;
                     return true;
                 case "mWeight":
                     mWeight = Single.Parse(node.InnerXml);
@@ -800,13 +800,13 @@ namespace DRARORO
                     }
                     return result;
                 case "mAssetName":
-                    mAssetName = node.InnerXml;
+                    mAssetName = node.InnerText;
                     return true;
                 case "mCodeBehindClass":
-                    mCodeBehindClass = node.InnerXml;
+                    mCodeBehindClass = node.InnerText;
                     return true;
                 case "mSceneName":
-                    mSceneName = node.InnerXml;
+                    mSceneName = node.InnerText;
                     return true;
                default: break;
             }
