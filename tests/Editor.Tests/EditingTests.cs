@@ -146,6 +146,13 @@ namespace Editor.Tests
                     } while (File.ReadAllBytes(edge)[0] != '<');
                     Assert.True(form.OpenAsset(edge));
                     Assert.Equal(((DifficultyDescription)difficulty).mId, ((DifficultyDescription)form.Asset).mId);
+
+                    // A whole number too large for the grid's int component leaves it as it was.
+                    form.NewAsset(typeof(LightBlockEditorProperties));
+                    TextBox gridX = Find<TextBox>(Row(form, "mGridCoordinates"), "textBoxX");
+                    gridX.Text = "9999999999";
+                    ControlTests.Raise(gridX, "OnKeyPress", new KeyPressEventArgs('\r'));
+                    Assert.Equal("0 0", gridX.Text + " " + ((LightBlockEditorProperties)form.Asset).mGridCoordinates.X);
                     form.Close();
                 }
             });

@@ -21,7 +21,9 @@ namespace Editor.Tests
             MissionScriptDescription script = new MissionScriptDescription();
             script.mScriptEvents.Add(Fill.Object(new WaitMissionEvent()));
             script.mScriptEvents.Add(Fill.Object(new WaveMissionEvent()));
-            script.mScriptEvents.Add(Fill.Object(new PlaySoundMissionEvent()));
+            PlaySoundMissionEvent sound = Fill.Object(new PlaySoundMissionEvent());
+            sound.mCueName = "Boom & <Echo>";
+            script.mScriptEvents.Add(sound);
             return script;
         }
 
@@ -51,6 +53,7 @@ namespace Editor.Tests
             HPAuraReference shared = Fill.Object(new HPAuraReference());
             tower.mDefaultAuras.Add(shared);
             tower.mDefaultAuras.Add(shared);
+            tower.mTowerTypeName = "Laser & Beam <2>";
             string file = Path.Combine(folder, "tower." + tower.FileExtension);
             Assert.True(HPXmlSerializer.Save(file, tower));
             File.WriteAllText(file, File.ReadAllText(file).Replace("<mDefaultAuras>", "<mFutureMember>7</mFutureMember><mDefaultAuras>"));
