@@ -132,7 +132,7 @@ namespace DRARORO
 			}
 		}
 
-		private static bool TryConvertValue( long input, out T result )
+		internal static bool TryConvertValue( long input, out T result )
 		{
 			try
 			{

@@ -150,18 +150,18 @@ namespace DRARORO
       T tx, ty, tz;
       // Text is parsed as Int64 and then converted to T, so "12" becomes 12L and then a T of 12.
       // Text that does not parse, such as "abc", is replaced by the component's current value.
-      if (Int64.TryParse(textBoxX.Text, out ix) && TryConvert(ix, out tx))
+      if (Int64.TryParse(textBoxX.Text, out ix) && HPVector2IntValueEditor<T>.TryConvertValue(ix, out tx))
         v.X = tx;
       else
         textBoxX.Text = v.X.ToString();
 
 
-      if (Int64.TryParse(textBoxY.Text, out iy) && TryConvert(iy, out ty))
+      if (Int64.TryParse(textBoxY.Text, out iy) && HPVector2IntValueEditor<T>.TryConvertValue(iy, out ty))
         v.Y = ty;
       else
         textBoxY.Text = v.Y.ToString();
 
-      if (Int64.TryParse(textBoxZ.Text, out iz) && TryConvert(iz, out tz))
+      if (Int64.TryParse(textBoxZ.Text, out iz) && HPVector2IntValueEditor<T>.TryConvertValue(iz, out tz))
         v.Z = tz;
       else
         textBoxZ.Text = v.Z.ToString();
@@ -173,20 +173,6 @@ namespace DRARORO
       {
         this.Value = v;
         FireValueChangedEvent(oldV, v);
-      }
-    }
-
-    private static bool TryConvert(Int64 i, out T result)
-    {
-      try
-      {
-        result = (T)Convert.ChangeType(i, typeof(T));
-        return true;
-      }
-      catch (OverflowException)
-      {
-        result = default(T);
-        return false;
       }
     }
 
