@@ -132,19 +132,15 @@ namespace DRARORO
             int h = 0;
             int size = 0;
             int dvided = 0;
-            int minSize = 0;
             if (children[(int)DockStyle.Left].Count > 0)
             {
                 size = 0;
                 dvided = 0;
-                minSize = clientRectangle.Height;
                 foreach (var item in children[(int)DockStyle.Left])
                 {
                     if (item.dockSize == 0)
                         continue;
                     size += item.dockSize;
-                    if (item.dockSize < minSize)
-                        minSize = item.dockSize;
                     dvided++;
                 }
                 y = 0;
@@ -152,8 +148,6 @@ namespace DRARORO
                 {
                     h = (clientRectangle.Height - size) / (children[(int)DockStyle.Left].Count - dvided);
                 }
-                if (dvided == 0)
-                    minSize = h;
                 foreach (var item in children[(int)DockStyle.Left])
                 {
                     if (item.dockSize == 0)
@@ -178,14 +172,11 @@ namespace DRARORO
             {
                 size = 0;
                 dvided = 0;
-                minSize = clientRectangle.Height;
                 foreach (var item in children[(int)DockStyle.Right])
                 {
                     if (item.dockSize == 0)
                         continue;
                     size += item.dockSize;
-                    if (item.dockSize < minSize)
-                        minSize = item.dockSize;
                     dvided++;
                 }
                 y = 0;
@@ -193,8 +184,6 @@ namespace DRARORO
                 {
                     h = (clientRectangle.Height - size) / (children[(int)DockStyle.Right].Count - dvided);
                 }
-                if (dvided == 0)
-                    minSize = h;
                 foreach (var item in children[(int)DockStyle.Right])
                 {
                     if (item.dockSize == 0)
@@ -219,14 +208,11 @@ namespace DRARORO
             {
                 size = 0;
                 dvided = 0;
-                minSize = clientRectangle.Width;
                 foreach (var item in children[(int)DockStyle.Top])
                 {
                     if (item.dockSize == 0)
                         continue;
                     size += item.dockSize;
-                    if (item.dockSize < minSize)
-                        minSize = item.dockSize;
                     dvided++;
                 }
                 x = 0;
@@ -234,8 +220,6 @@ namespace DRARORO
                 {
                     w = (clientRectangle.Width - size) / (children[(int)DockStyle.Top].Count - dvided);
                 }
-                if (dvided == 0)
-                    minSize = w;
                 foreach (var item in children[(int)DockStyle.Top])
                 {
                     if (item.dockSize == 0)
@@ -260,14 +244,11 @@ namespace DRARORO
             {
                 size = 0;
                 dvided = 0;
-                minSize = clientRectangle.Width;
                 foreach (var item in children[(int)DockStyle.Bottom])
                 {
                     if (item.dockSize == 0)
                         continue;
                     size += item.dockSize;
-                    if (item.dockSize < minSize)
-                        minSize = item.dockSize;
                     dvided++;
                 }
                 x = 0;
@@ -275,8 +256,6 @@ namespace DRARORO
                 {
                     w = (clientRectangle.Width - size) / (children[(int)DockStyle.Bottom].Count - dvided);
                 }
-                if (dvided == 0)
-                    minSize = w;
                 foreach (var item in children[(int)DockStyle.Bottom])
                 {
                     if (item.dockSize == 0)
