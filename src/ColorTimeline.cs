@@ -355,9 +355,9 @@ namespace DRARORO
         {
             get
             {
-                // GetBrightness gives the color's HSL lightness, from 0 to 1.
+                // The HSV value, from 0 to 1, that the setter writes.
                 if (mSelectedColor != null)
-                    return mSelectedColor.Color.GetBrightness();
+                    return Math.Max(mSelectedColor.Color.R, Math.Max(mSelectedColor.Color.G, mSelectedColor.Color.B)) / 255f;
                 return 0.0f;
             }
             set
@@ -369,7 +369,11 @@ namespace DRARORO
                     // GetRGBFromHSV.
                     if (adj > 1.0f) adj = 1.0f;
                     if (adj < 0.0f) adj = 0.0f;
-                    mSelectedColor.Color = StaticMethods.GetRGBFromHSV(1, 1, adj, 255);
+                    // The stop keeps its hue and saturation; only the value changes.
+                    Color c = mSelectedColor.Color;
+                    float max = Math.Max(c.R, Math.Max(c.G, c.B)) / 255f;
+                    float sat = max == 0 ? 0 : 1 - Math.Min(c.R, Math.Min(c.G, c.B)) / 255f / max;
+                    mSelectedColor.Color = StaticMethods.GetRGBFromHSV(c.GetHue() / 60f, sat, adj, 255);
                     if (ValueChanged != null)
                         ValueChanged(this, null);
                     UpdateDisplay();

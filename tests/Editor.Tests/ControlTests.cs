@@ -123,9 +123,12 @@ namespace Editor.Tests
                 Assert.Equal(between, colors.SelectedColor);
                 colors.SelectedColor = Color.Lime;
                 Assert.Equal(Color.Lime.ToArgb(), colors.GetColor(colors.Colors[1].t).ToArgb());
+                colors.SelectedColorValue = 0.5f; // the stop stays green
+                Assert.Equal(Color.FromArgb(0, 128, 0).ToArgb(), colors.SelectedColor.ToArgb());
+                Assert.Equal(0.5f, colors.SelectedColorValue, 2);
                 Raise(colors, "OnKeyDown", new KeyEventArgs(Keys.Delete));
                 Assert.Equal(2, colors.Colors.Length);
-                Assert.Equal(3, changes);
+                Assert.Equal(4, changes);
             });
             Hosted(new AlphaTimeline(), alpha =>
             {
