@@ -78,13 +78,13 @@ namespace DRARORO
                 var val = "";
 
                 foreach (var c in Text)
-                    if (c >= '0' && c <= '9')
+                    if ((c >= '0' && c <= '9') || (c == '-' && val.Length == 0 && mMin < 0))
                         val = val + c;
 
                 int result = 0;
                 result = 0;
-                if (val.Length > 0 && !Int32.TryParse(val, out result))
-                    result = mMax;
+                if (val.Length > 0 && val != "-" && !Int32.TryParse(val, out result))
+                    result = val[0] == '-' ? mMin : mMax;
 
                 if (result < mMin)
                     result = mMin;

@@ -179,6 +179,13 @@ namespace Editor.Tests
                 EditingTests.Find<IntTextBox>(selector, "intTextBoxHue").Text = "120";
                 Assert.Equal(Color.FromArgb(255, 0, 128, 0), selector.Color);
             });
+            Hosted(new IntTextBox(), box =>
+            {
+                box.Text = "-12"; // the default minimum lets negatives in
+                Assert.Equal(-12, box.Value);
+                box.Text = "-99999999999";
+                Assert.Equal(int.MinValue, box.Value);
+            });
         }
 
         [Fact]
