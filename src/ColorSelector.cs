@@ -109,10 +109,7 @@ namespace DRARORO
         {
             if (mUpdating) return;
             mUpdating = true;
-            // GetHue returns degrees from 0 to 360, so multiplying by 1/60 turns 180 into 3.
-            mHue = mColor.GetHue() * (1f / 60f);
-            mVal = Math.Max(mColor.R, Math.Max(mColor.G, mColor.B)) / 255f;
-            mSat = mVal == 0 ? 0 : 1 - Math.Min(mColor.R, Math.Min(mColor.G, mColor.B)) / 255f / mVal;
+            StaticMethods.GetHSVFromRGB(mColor, out mHue, out mSat, out mVal);
             ClampHSV();
             UpdateProperties();
             mUpdating = false;

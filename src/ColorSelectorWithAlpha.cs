@@ -101,10 +101,7 @@ namespace DRARORO
         {
             if (mUpdating) return;
             mUpdating = true;
-            // GetHue returns degrees from 0 to 360, so dividing by 60 matches the mHue scale.
-            mHue = mColor.GetHue() / 60;
-            mVal = Math.Max(mColor.R, Math.Max(mColor.G, mColor.B)) / 255f;
-            mSat = mVal == 0 ? 0 : 1 - Math.Min(mColor.R, Math.Min(mColor.G, mColor.B)) / 255f / mVal;
+            StaticMethods.GetHSVFromRGB(mColor, out mHue, out mSat, out mVal);
             ClampHSV();
             UpdateProperties();
             mUpdating = false;

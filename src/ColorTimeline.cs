@@ -357,7 +357,10 @@ namespace DRARORO
             {
                 // The HSV value, from 0 to 1, that the setter writes.
                 if (mSelectedColor != null)
-                    return Math.Max(mSelectedColor.Color.R, Math.Max(mSelectedColor.Color.G, mSelectedColor.Color.B)) / 255f;
+                {
+                    StaticMethods.GetHSVFromRGB(mSelectedColor.Color, out _, out _, out float val);
+                    return val;
+                }
                 return 0.0f;
             }
             set
@@ -370,10 +373,8 @@ namespace DRARORO
                     if (adj > 1.0f) adj = 1.0f;
                     if (adj < 0.0f) adj = 0.0f;
                     // The stop keeps its hue and saturation; only the value changes.
-                    Color c = mSelectedColor.Color;
-                    float max = Math.Max(c.R, Math.Max(c.G, c.B)) / 255f;
-                    float sat = max == 0 ? 0 : 1 - Math.Min(c.R, Math.Min(c.G, c.B)) / 255f / max;
-                    mSelectedColor.Color = StaticMethods.GetRGBFromHSV(c.GetHue() / 60f, sat, adj, 255);
+                    StaticMethods.GetHSVFromRGB(mSelectedColor.Color, out float hue, out float sat, out _);
+                    mSelectedColor.Color = StaticMethods.GetRGBFromHSV(hue, sat, adj, 255);
                     if (ValueChanged != null)
                         ValueChanged(this, null);
                     UpdateDisplay();

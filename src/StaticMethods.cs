@@ -33,6 +33,16 @@ namespace DRARORO
             return Color.FromArgb(Clamp(a), Clamp((int)Math.Round(r * 255.0f)), Clamp((int)Math.Round(g * 255.0f)), Clamp((int)Math.Round(b * 255.0f)));
         }
 
+        /// <summary>
+        /// The reverse of GetRGBFromHSV: hue in sixths of the colour wheel (0..6), saturation and value 0..1.
+        /// </summary>
+        public static void GetHSVFromRGB(Color c, out float h, out float s, out float v)
+        {
+            h = c.GetHue() / 60f;
+            v = Math.Max(c.R, Math.Max(c.G, c.B)) / 255f;
+            s = v == 0 ? 0 : 1 - Math.Min(c.R, Math.Min(c.G, c.B)) / 255f / v;
+        }
+
         private static int Clamp(int value)
         {
             return Math.Max(0, Math.Min(255, value));
